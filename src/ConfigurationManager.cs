@@ -315,12 +315,12 @@ namespace Elsazo.CF.MatrixMobileXDock {
 
     // initialize config
     public static void LoadConfig() {
-      // The settings file is the executing assembly's CodeBase with ".config" appended, so App.exe
+      // The settings file is the executing assembly's path with ".config" appended, so App.exe
       // reads App.exe.config. LoadConfig and SaveConfig must build this path the same way.
       XmlDocument doc = new XmlDocument();
 
       // load the config file for the application
-      string localFile = Assembly.GetExecutingAssembly().GetName().CodeBase + ".config";
+      string localFile = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath + ".config";
       if (!File.Exists(localFile)) {
         throw new ApplicationException(string.Format("File not found: Unable to initialize application.\n{0}", localFile));
       }
@@ -425,7 +425,7 @@ namespace Elsazo.CF.MatrixMobileXDock {
         downloadDays = Convert.ToInt32(node.InnerText);
         break;
       }
-      if (remoteHostTimeout == int.MinValue) {
+      if (downloadDays == int.MinValue) {
         throw new ApplicationException("DownloadDays not found in MatrixMobileConsol.exe.config.\nUnable to initialize application.");
       }
 
@@ -563,7 +563,7 @@ namespace Elsazo.CF.MatrixMobileXDock {
       XmlDocument doc = new XmlDocument();
       
       // load the config file for the application
-      string localFile = Assembly.GetExecutingAssembly().GetName().CodeBase + ".config";
+      string localFile = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath + ".config";
       if (!File.Exists(localFile)) {
         throw new ApplicationException(string.Format("File not found: Unable to initialize application.\n{0}", localFile));
       }

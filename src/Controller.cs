@@ -5,14 +5,10 @@ using System.Xml.Serialization;
 using System.Net.Security;
 using System.Windows.Forms;
 using Elsazo.CF.MatrixMobileXDock.Consol;
-using Elsazo.CF.MatrixMobileXDock.Consol.Fix;
 using Elsazo.CF.MatrixMobileXDock;
-using Elsazo.MatrixMobile.CF.BizRules;
 using Elsazo.MatrixMobile.CF.ProxyObjects;
 using Elsazo.MatrixMobile.CF.DomainObjects;
 using Elsazo.MatrixMobile.CF.DomainObjects.Params;
-using Elsazo.MatrixMobile.CF.DomainObjects.Utilities;
-using Elsazo.MatrixMobile.CF.DomainObjects.Validation;
 
 namespace Elsazo.CF.MatrixMobileXDock
 {
@@ -531,7 +527,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 			try
 			{
 				
-				Trip trip = m_ShipmentTrackingProxy.GetTripByIdAndPopulationLevel(1033, ConfigurationManager.BusinessUnitId.Value , TripId, 3);
+				Trip trip = m_ShipmentTrackingProxy.GetTripByIdAndPopulationLevel(1033, ConfigurationManager.BusinessUnitId.Value , TripId, PopulationLevel);
 				return trip;
 			}
 			catch (System.Web.Services.Protocols.SoapException ex)
@@ -720,8 +716,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 
 	#region TrustAllCertificatePolicy 
 	/// <summary>
-	/// Accepts a server certificate only when the platform reports problem code 0; any nonzero
-	/// problem makes the request fail.
+	/// Accepts every server certificate, whatever problem the platform reports.
 	/// </summary>
 	public class TrustAllCertificatePolicy : ICertificatePolicy
 	{
@@ -731,7 +726,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 
 		public bool CheckValidationResult(ServicePoint sp, System.Security.Cryptography.X509Certificates.X509Certificate cert, WebRequest req, int problem)
 		{
-			return problem == 0;
+			return true;
 		}
 	}
 	#endregion

@@ -6,10 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Elsazo.CF.Diagnostics;
-using Elsazo.CF.IO;
 using Elsazo.MatrixMobile.CF.DomainObjects;
-using Elsazo.MatrixMobile.CF.Exceptions;
-using Database;
 
 namespace Elsazo.CF.MatrixMobileXDock.Consol {
 	/// <summary>
@@ -96,7 +93,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 			// The menu checks are set from the saved scan style, so they agree with the form that
 			// Scan will open.
-			if (ConfigurationManager.ReceiptScanStyle == ConfigurationManager.SCAN_STYLE.ONDEMAND) {
+			if (ConfigurationManager.ConsolScanStyle == ConfigurationManager.SCAN_STYLE.ONDEMAND) {
 				this.miClassicScan.Checked = false;
 				this.miOnDemandScan.Checked = true;
 			}
@@ -513,7 +510,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			else {
 				// The scan style chosen from the Misc menu picks the scanning form. Counts are
 				// refreshed only when that form returns OK.
-				if (ConfigurationManager.ReceiptScanStyle == ConfigurationManager.SCAN_STYLE.ONDEMAND) {
+				if (ConfigurationManager.ConsolScanStyle == ConfigurationManager.SCAN_STYLE.ONDEMAND) {
 					using (OnDemandScanning frm = new OnDemandScanning()) {
 						if (frm.ShowDialog() == DialogResult.OK) {
 							UpdateDisplayCounts();
@@ -2013,7 +2010,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 			// The choice is saved at once, so it survives a restart and sets the checks in the
 			// constructor.
-			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
+			ConfigurationManager.ConsolScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
 			ConfigurationManager.SaveConfig();
 		}
 
@@ -2021,7 +2018,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			this.miOnDemandScan.Checked = true;
 			this.miClassicScan.Checked = false;
 
-			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.ONDEMAND;
+			ConfigurationManager.ConsolScanStyle = ConfigurationManager.SCAN_STYLE.ONDEMAND;
 			ConfigurationManager.SaveConfig();
 		}
 	}

@@ -443,11 +443,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
                                         // selected node is the destination, not the group.
                                         if (tn.FullPath.Contains("Ultimate Dest"))
                                         {
-                                            Consol.RemoveMasterUltDest(tn.Tag.ToString());
+                                            Consol.RemoveMasterUltDest(tnlabel.Tag.ToString());
                                         }
                                         else
                                         {
-                                            Consol.RemoveMasterNextDest(tn.Tag.ToString());
+                                            Consol.RemoveMasterNextDest(tnlabel.Tag.ToString());
                                         }
                                     }
                                 }
