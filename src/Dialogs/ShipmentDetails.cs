@@ -1,8 +1,27 @@
-// PLACEHOLDER: replaced by the real screen.
+using Elsazo.MatrixMobile.CF.DomainObjects;
+
 namespace Elsazo.CF.MatrixMobileXDock.Dialogs
 {
-	public class ShipmentDetails : System.Windows.Forms.Form
-	{
-		public ShipmentDetails(Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite shipment) { }
-	}
+    /// <summary>
+    /// The server's details of one shipment.
+    /// </summary>
+    public class ShipmentDetails : DetailsDialog
+    {
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // ShipmentDetails
+            // 
+            this.Name = "ShipmentDetails";
+            this.Text = "Shipment Details";
+            this.ResumeLayout(false);
+        }
+
+        public ShipmentDetails(ShipmentLite shipment)
+        {
+            InitializeComponent();
+            ShowDetails(Controller.GetShipmentDetailsByShipmentId(shipment.EM_SHIPMENT_ID));
+        }
+    }
 }
