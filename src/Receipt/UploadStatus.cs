@@ -65,27 +65,27 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             // chId
             // 
             this.chId.Text = "Id";
-            this.chId.Width = 40;
+            this.chId.Width = 24;
             // 
             // chTime
             // 
             this.chTime.Text = "Time";
-            this.chTime.Width = 80;
+            this.chTime.Width = 76;
             // 
             // chAuthor
             // 
             this.chAuthor.Text = "Author";
-            this.chAuthor.Width = 60;
+            this.chAuthor.Width = 42;
             // 
             // chShipments
             // 
             this.chShipments.Text = "Ships";
-            this.chShipments.Width = 40;
+            this.chShipments.Width = 34;
             // 
             // chStatus
             // 
             this.chStatus.Text = "Status";
-            this.chStatus.Width = 70;
+            this.chStatus.Width = 52;
             // 
             // btnOK
             // 

@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Elsazo.CF.MatrixMobileXDock.Dialogs;
+using NUnit.Framework;
+using ReceiptForm = Elsazo.CF.MatrixMobileXDock.Receipt.Receipt;
+using ReceiptView = Elsazo.CF.MatrixMobileXDock.Receipt.Shipments;
+using UploadStatus = Elsazo.CF.MatrixMobileXDock.Receipt.UploadStatus;
+
+namespace Elsazo.CF.MatrixMobileXDock.Tests
+{
+	/// <summary>
+	/// The Receipt module as the program opens it. Only 1005 and 1006 are received on the server
+	/// here; every other shipment is only scanned.
+	/// </summary>
+	[TestFixture]
+	public class ReceiptTests
+	{
+		private ReceiptForm m_form;
+
+		[SetUp]
+		public void Open()
+		{
+			m_form = new ReceiptForm();
+			m_form.Show();
+		}
+
+		[TearDown]
+		public void Close()
+		{
+			// The download's 5-second timer would otherwise close a later test's "Complete" box.
+			Clerk.Field<Timer>(m_form, "timerCloseMessageBox").Enabled = false;
+			if (ReceiptForm.GetAllShipments().Count > 0)
+				Clerk.Answer("Exit", DialogResult.Yes);
+			Clerk.Run(() => m_form.Close());
+			m_form.Dispose();
+			Session.RestoreSettings();
+		}
+
+		private void Click(string button)
+		{
+			Clerk.Field<Button>(m_form, button).PerformClick();
+		}
+
+		private void GetShipments()
+		{
+			Clerk.Answer("Complete");
+			Clerk.Run(() => Click("btnGetShipments"));
+		}
+
+		private static List<int> Downloaded()
+		{
+			return ReceiptForm.GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().ToList();
+		}
+
+		/// <summary>The first node, at any depth, whose text starts with this; null when none.</summary>
+		private static TreeNode Node(TreeView tree, string text)
+		{
+			return All(tree.Nodes).FirstOrDefault(n => n.Text.StartsWith(text));
+		}
+
+		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				yield return node;
+				foreach (TreeNode child in All(node.Nodes))
+					yield return child;
+			}
+		}
+
+		/// <summary>Clicks a menu item once the current timer step has returned (it may open a modal).</summary>
+		private static void Later(Form form, string menuItem)
+		{
+			MenuItem item = Clerk.Field<MenuItem>(form, menuItem);
+			form.BeginInvoke((MethodInvoker)item.PerformClick);
+		}
+
+		[Test]
+		public void GetShipments_DownloadsTheShipmentsArrivingInTheWindow()
+		{
+			GetShipments();
+
+			List<int> ids = Downloaded();
+			Assert.That(ids, Is.SupersetOf(new[] { 1001, 1002, 1003 }));
+			Assert.That(ids, Is.SubsetOf(new[] { 1001, 1002, 1003, 1004, 1005, 1006, 1007, 1010 }), "1020 is outside the window, 1030 arrives elsewhere");
+			Assert.That(Clerk.Field<Label>(m_form, "lblTotalPackages").Text, Is.EqualTo(ReceiptForm.GetAllShipments().Count.ToString()));
+			Assert.That(Clerk.Field<Label>(m_form, "lblTotalMasters").Text, Is.EqualTo(ReceiptForm.GetMasters().Count.ToString()));
+			Assert.That(Clerk.Field<Label>(m_form, "lblCompletePackages").Text, Is.EqualTo("0"));
+			Assert.That(Clerk.Field<Button>(m_form, "btnView").Enabled && Clerk.Field<Button>(m_form, "btnUpload").Enabled, Is.True);
+		}
+
+		[TestCase(ConfigurationManager.RECEIPT_VIEW_MODE.SHIPMENT, "Shipments")]
+		[TestCase(ConfigurationManager.RECEIPT_VIEW_MODE.MASTER, "Master Label")]
+		public void View_StartsOnTheSavedViewMode(ConfigurationManager.RECEIPT_VIEW_MODE mode, string view)
+		{
+			GetShipments();
+			ConfigurationManager.ReceiptViewMode = mode;
+			string shown = null;
+			Clerk.On<ReceiptView>(v =>
+			{
+				shown = Clerk.Field<ComboBox>(v, "cboView").SelectedItem.ToString();
+				v.DialogResult = DialogResult.OK;
+			});
+			Clerk.Run(() => Click("btnView"));
+
+			Assert.That(shown, Is.EqualTo(view));
+		}
+
+		[Test]
+		public void View_DrawsEachViewAndOpensTheDetails()
+		{
+			GetShipments();
+			ReceiptForm.ReceiveMaster("MB100");
+			var trees = new Dictionary<string, string>();
+			string shipment = null, package = null, received = null;
+
+			Clerk.On<ReceiptView>(v =>
+			{
+				ComboBox view = Clerk.Field<ComboBox>(v, "cboView");
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				for (int i = 0; i < view.Items.Count; i++)
+				{
+					view.SelectedIndex = i;
+					trees[view.SelectedItem.ToString()] = string.Join("|", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				}
+				view.SelectedIndex = 0;
+				tree.SelectedNode = Node(tree, "SID: SHP1001");
+				Later(v, "miViewDetails");
+			});
+			Clerk.On<ShipmentDetails>(d =>
+			{
+				shipment = d.Controls["lblShipment"].Text + " " + d.Controls["lblPackages"].Text;
+				((Button)d.Controls["btnOK"]).PerformClick();
+			});
+			Clerk.On<ReceiptView>(v =>
+			{
+				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 2;
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				tree.SelectedNode = Node(tree, "Pkg Label: PKG5002");
+				Later(v, "miViewDetails");
+			});
+			Clerk.On<PackageDetails>(d =>
+			{
+				package = d.Controls["lblPackage"].Text + " " + d.Controls["lblMaster"].Text;
+				received = d.Controls["label8"].Text + " " + d.Controls["lblScanned"].Text;
+				((Button)d.Controls["btnOK"]).PerformClick();
+			});
+			Clerk.On<ReceiptView>(v => v.DialogResult = DialogResult.OK);
+			Clerk.Run(() => Click("btnView"));
+
+			Assert.That(trees.Keys, Is.EqualTo(new[] { "Shipments", "Shipments by Status", "Master Label", "Destination" }));
+			Assert.That(trees["Shipments"], Does.StartWith("Shipments ("));
+			Assert.That(trees["Shipments by Status"], Does.StartWith("Not Scanned (").And.Contains("|Partial (0):|Complete (2):"));
+			Assert.That(trees["Master Label"], Does.StartWith("Master Labels (").And.Contains("|Loose Packages ("));
+			Assert.That(trees["Destination"], Does.StartWith("Destinations ("));
+			Assert.That(shipment, Is.EqualTo("SHP1001 2"));
+			Assert.That(package, Is.EqualTo("PKG5002 MB100"));
+			Assert.That(received, Is.EqualTo("Received: Yes"));
+		}
+
+		[Test]
+		public void View_ClearTakesTheSelectedShipmentPackageOrMasterOutOfTheScans()
+		{
+			GetShipments();
+			ReceiptForm.ReceiveShipment(1004);
+			ReceiptForm.ReceivePackage(1007, 5011);
+			ReceiptForm.ReceiveMaster("MB101");
+			ReceiptForm.ReceivePackage(1001, 5001);
+			bool redrawn = false;
+
+			Clerk.On<ReceiptView>(v =>
+			{
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				MenuItem clear = Clerk.Field<MenuItem>(v, "miClear");
+				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 0;
+				tree.SelectedNode = Node(tree, "SID: SHP1004");
+				clear.PerformClick();
+				tree.SelectedNode = Node(tree, "Pkg Label: PKG5011");
+				clear.PerformClick();
+				redrawn = Node(tree, "Pkg Label: PKG5011").ForeColor == System.Drawing.Color.Black;
+				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 2;
+				tree.SelectedNode = Node(tree, "Master: MB101");
+				clear.PerformClick();
+				v.DialogResult = DialogResult.OK;
+			});
+			Clerk.Run(() => Click("btnView"));
+
+			Assert.That(redrawn, Is.True);
+			Assert.That(ReceiptForm.IsPackageReceived(1004, 5005) || ReceiptForm.IsPackageReceived(1004, 5006), Is.False);
+			Assert.That(ReceiptForm.IsPackageReceived(1007, 5011), Is.False);
+			Assert.That(ReceiptForm.IsMasterReceived("MB101"), Is.False);
+			Assert.That(ReceiptForm.IsPackageReceived(1002, 5003) || ReceiptForm.IsPackageReceived(1003, 5004), Is.False);
+			Assert.That(ReceiptForm.IsPackageReceived(1001, 5001), Is.True, "what was not selected stays");
+		}
+
+		[Test]
+		public void Upload_ReceivesTheScannedShipmentsAndListsTheUpload()
+		{
+			GetShipments();
+			ReceiptForm.ReceiveShipment(1005);
+			ReceiptForm.ReceiveShipment(1006);
+			Clerk.Answer("Upload Complete");
+			Clerk.Answer("Complete");
+			Clerk.Run(() => Click("btnUpload"));
+
+			Assert.That(Downloaded(), Has.No.Member(1005).And.No.Member(1006));
+			Assert.That(Downloaded(), Has.Member(1001));
+			Assert.That(ReceiptForm.GetCompleteShipments(), Is.Empty);
+
+			string[] last = null;
+			Clerk.On<UploadStatus>(u =>
+			{
+				ListView list = Clerk.Field<ListView>(u, "lvDocuments");
+				ListViewItem item = list.Items[list.Items.Count - 1];
+				last = item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+				Clerk.Field<Button>(u, "btnOK").PerformClick();
+			});
+			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miUploadStatus").PerformClick());
+
+			Assert.That(last, Has.Length.EqualTo(5));
+			Assert.That(last[2], Is.EqualTo(Session.User));
+			Assert.That(last[3], Is.EqualTo("2"), "one receipt a shipment");
+			Assert.That(last[4], Is.Not.Empty);
+		}
+
+		[Test]
+		public void Upload_PartialShipmentAnsweredNoSendsNothing()
+		{
+			GetShipments();
+			ReceiptForm.ReceivePackage(1001, 5001);
+			int queued = Controller.GetReceiptUploadDocuments().EAIDocument.Length;
+			Clerk.Answer("Continue Sending", DialogResult.No);
+			Clerk.Run(() => Click("btnUpload"));
+
+			Assert.That(Clerk.Captions, Is.EqualTo(new[] { "Continue Sending" }));
+			Assert.That(Controller.GetReceiptUploadDocuments().EAIDocument.Length, Is.EqualTo(queued));
+			Assert.That(ReceiptForm.IsPackageReceived(1001, 5001), Is.True);
+		}
+
+		[Test]
+		public void MiscMenu_ClearScansEmptiesTheScans()
+		{
+			GetShipments();
+			ReceiptForm.ReceiveMaster("MB100");
+			ReceiptForm.ReceivePackage(1004, 5005);
+			Clerk.Answer("Clear Scans", DialogResult.Yes);
+			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miClearScans").PerformClick());
+
+			Assert.That(ReceiptForm.IsMasterReceived("MB100") || ReceiptForm.IsPackageReceived(1001, 5001) || ReceiptForm.IsPackageReceived(1004, 5005), Is.False);
+			Assert.That(Clerk.Field<Label>(m_form, "lblCompletePackages").Text, Is.EqualTo("0"));
+			Assert.That(Downloaded(), Is.Not.Empty, "the download stays");
+		}
+
+		[Test]
+		public void MiscMenu_ViewModeAndScanStyleAreSaved()
+		{
+			Clerk.Field<MenuItem>(m_form, "miMasterView").PerformClick();
+			Clerk.Field<MenuItem>(m_form, "miOnDemandScan").PerformClick();
+			ConfigurationManager.ReceiptViewMode = ConfigurationManager.RECEIPT_VIEW_MODE.SHIPMENT;
+			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
+			ConfigurationManager.LoadConfig();
+
+			Assert.That(ConfigurationManager.ReceiptViewMode, Is.EqualTo(ConfigurationManager.RECEIPT_VIEW_MODE.MASTER));
+			Assert.That(ConfigurationManager.ReceiptScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.ONDEMAND));
+			Assert.That(ConfigurationManager.ConsolScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.CLASSIC));
+		}
+	}
+}
