@@ -69,7 +69,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 			this.label1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
 			this.label1.Location = new System.Drawing.Point(6, 10);
 			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(100, 20);
+			this.label1.Size = new System.Drawing.Size(116, 20);
 			this.label1.Text = "Business Unit:";
 			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
@@ -78,7 +78,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 			this.label2.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
 			this.label2.Location = new System.Drawing.Point(6, 40);
 			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(100, 20);
+			this.label2.Size = new System.Drawing.Size(116, 20);
 			this.label2.Text = "Location:";
 			this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
@@ -87,7 +87,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 			this.label3.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
 			this.label3.Location = new System.Drawing.Point(6, 94);
 			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(100, 20);
+			this.label3.Size = new System.Drawing.Size(116, 20);
 			this.label3.Text = "Download Days:";
 			this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
@@ -96,47 +96,47 @@ namespace Elsazo.CF.MatrixMobileXDock
 			this.label4.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
 			this.label4.Location = new System.Drawing.Point(6, 124);
 			this.label4.Name = "label4";
-			this.label4.Size = new System.Drawing.Size(100, 20);
+			this.label4.Size = new System.Drawing.Size(116, 20);
 			this.label4.Text = "Connection:";
 			this.label4.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// txtBusinessUnit
 			// 
-			this.txtBusinessUnit.Location = new System.Drawing.Point(112, 9);
+			this.txtBusinessUnit.Location = new System.Drawing.Point(122, 9);
 			this.txtBusinessUnit.Name = "txtBusinessUnit";
-			this.txtBusinessUnit.Size = new System.Drawing.Size(116, 21);
+			this.txtBusinessUnit.Size = new System.Drawing.Size(106, 21);
 			this.txtBusinessUnit.TabIndex = 1;
 			// 
 			// txtLocationAlias
 			// 
-			this.txtLocationAlias.Location = new System.Drawing.Point(112, 39);
+			this.txtLocationAlias.Location = new System.Drawing.Point(122, 39);
 			this.txtLocationAlias.Name = "txtLocationAlias";
-			this.txtLocationAlias.Size = new System.Drawing.Size(116, 21);
+			this.txtLocationAlias.Size = new System.Drawing.Size(106, 21);
 			this.txtLocationAlias.TabIndex = 2;
 			this.txtLocationAlias.LostFocus += new System.EventHandler(this.txtLocationAlias_LostFocus);
 			// 
 			// lblLocationName
 			// 
 			this.lblLocationName.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-			this.lblLocationName.Location = new System.Drawing.Point(112, 66);
+			this.lblLocationName.Location = new System.Drawing.Point(6, 66);
 			this.lblLocationName.Name = "lblLocationName";
-			this.lblLocationName.Size = new System.Drawing.Size(116, 18);
+			this.lblLocationName.Size = new System.Drawing.Size(222, 18);
 			this.lblLocationName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// nudDownloadDays
 			// 
-			this.nudDownloadDays.Location = new System.Drawing.Point(112, 93);
+			this.nudDownloadDays.Location = new System.Drawing.Point(122, 93);
 			this.nudDownloadDays.Maximum = new decimal(new int[] { 365, 0, 0, 0 });
 			this.nudDownloadDays.Name = "nudDownloadDays";
-			this.nudDownloadDays.Size = new System.Drawing.Size(116, 22);
+			this.nudDownloadDays.Size = new System.Drawing.Size(106, 22);
 			this.nudDownloadDays.TabIndex = 3;
 			// 
 			// cboConnectionType
 			// 
 			this.cboConnectionType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cboConnectionType.Location = new System.Drawing.Point(112, 123);
+			this.cboConnectionType.Location = new System.Drawing.Point(122, 123);
 			this.cboConnectionType.Name = "cboConnectionType";
-			this.cboConnectionType.Size = new System.Drawing.Size(116, 22);
+			this.cboConnectionType.Size = new System.Drawing.Size(106, 22);
 			this.cboConnectionType.TabIndex = 4;
 			// 
 			// btnSave
