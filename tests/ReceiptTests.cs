@@ -164,10 +164,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		public void View_ClearTakesTheSelectedShipmentPackageOrMasterOutOfTheScans()
 		{
 			GetShipments();
-			ReceiptForm.ReceiveShipment(1004);
-			ReceiptForm.ReceivePackage(1007, 5011);
-			ReceiptForm.ReceiveMaster("MB101");
+			ReceiptForm.ReceiveShipment(1003);
 			ReceiptForm.ReceivePackage(1001, 5001);
+			ReceiptForm.ReceiveMaster("MB110");
+			ReceiptForm.ReceivePackage(1002, 5003);
 			bool redrawn = false;
 
 			Clerk.On<ReceiptView>(v =>
@@ -175,24 +175,24 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
 				MenuItem clear = Clerk.Field<MenuItem>(v, "miClear");
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 0;
-				tree.SelectedNode = Node(tree, "SID: SHP1004");
+				tree.SelectedNode = Node(tree, "SID: SHP1003");
 				clear.PerformClick();
-				tree.SelectedNode = Node(tree, "Pkg Label: PKG5011");
+				tree.SelectedNode = Node(tree, "Pkg Label: PKG5001");
 				clear.PerformClick();
-				redrawn = Node(tree, "Pkg Label: PKG5011").ForeColor == System.Drawing.Color.Black;
+				TreeNode again = Node(tree, "Pkg Label: PKG5001");
+				redrawn = again != null && again.ForeColor == System.Drawing.Color.Black;
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 2;
-				tree.SelectedNode = Node(tree, "Master: MB101");
+				tree.SelectedNode = Node(tree, "Master: MB110");
 				clear.PerformClick();
 				v.DialogResult = DialogResult.OK;
 			});
 			Clerk.Run(() => Click("btnView"));
 
 			Assert.That(redrawn, Is.True);
-			Assert.That(ReceiptForm.IsPackageReceived(1004, 5005) || ReceiptForm.IsPackageReceived(1004, 5006), Is.False);
-			Assert.That(ReceiptForm.IsPackageReceived(1007, 5011), Is.False);
-			Assert.That(ReceiptForm.IsMasterReceived("MB101"), Is.False);
-			Assert.That(ReceiptForm.IsPackageReceived(1002, 5003) || ReceiptForm.IsPackageReceived(1003, 5004), Is.False);
-			Assert.That(ReceiptForm.IsPackageReceived(1001, 5001), Is.True, "what was not selected stays");
+			Assert.That(ReceiptForm.IsPackageReceived(1003, 5004), Is.False);
+			Assert.That(ReceiptForm.IsPackageReceived(1001, 5001), Is.False);
+			Assert.That(ReceiptForm.IsMasterReceived("MB110") || ReceiptForm.IsPackageReceived(1010, 5010), Is.False);
+			Assert.That(ReceiptForm.IsPackageReceived(1002, 5003), Is.True, "what was not selected stays");
 		}
 
 		[Test]
@@ -212,9 +212,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			string[] last = null;
 			Clerk.On<UploadStatus>(u =>
 			{
-				ListView list = Clerk.Field<ListView>(u, "lvDocuments");
-				ListViewItem item = list.Items[list.Items.Count - 1];
-				last = item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+				last = Clerk.Field<ListView>(u, "lvDocuments").Items.Cast<ListViewItem>()
+					.Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).LastOrDefault();
 				Clerk.Field<Button>(u, "btnOK").PerformClick();
 			});
 			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miUploadStatus").PerformClick());
