@@ -1,8 +1,10 @@
-// PLACEHOLDER: replaced by the real screen.
-namespace Elsazo.CF.MatrixMobileXDock.Consol
-{
-	public class OnDemandScanning : System.Windows.Forms.Form
-	{
-		public OnDemandScanning() { }
+namespace Elsazo.CF.MatrixMobileXDock.Consol {
+	/// <summary>
+	/// Consol scanning with the tree of the shipments not yet scanned.
+	/// </summary>
+	public class OnDemandScanning : Scanning {
+		public OnDemandScanning()
+			: base(true) {
+		}
 	}
 }

@@ -1,8 +1,13 @@
-// PLACEHOLDER: replaced by the real screen.
 namespace Elsazo.CF.MatrixMobileXDock.Receipt
 {
-	public class OnDemandScanning : System.Windows.Forms.Form
-	{
-		public OnDemandScanning() { }
-	}
+    /// <summary>
+    /// Receipt scanning with the tree of the shipments not yet scanned.
+    /// </summary>
+    public class OnDemandScanning : Scanning
+    {
+        public OnDemandScanning()
+            : base(true)
+        {
+        }
+    }
 }
