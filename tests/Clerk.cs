@@ -93,10 +93,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(left, Is.EqualTo(0), "steps left unplayed");
 		}
 
-		/// <summary>Reads a designer field of a form by its name.</summary>
+		/// <summary>Reads a designer field of a form by its name, declared by its class or a base class.</summary>
 		public static T Field<T>(object form, string name)
 		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
+			Type type = form.GetType();
+			while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public) == null)
+				type = type.BaseType;
+			return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
 		}
 
 		/// <summary>Types into a text box and presses Enter.</summary>
