@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using NUnit.Framework;
+
+namespace Elsazo.CF.MatrixMobileXDock.Tests
+{
+	/// <summary>
+	/// Receipt's scan screens, opened from the Receipt form after a download.
+	/// </summary>
+	[TestFixture]
+	public class ReceiptScanTests
+	{
+		private Receipt.Receipt m_receipt;
+
+		[SetUp]
+		public void Open()
+		{
+			m_receipt = new Receipt.Receipt();
+			m_receipt.Show();
+			Clerk.Answer("Complete");
+			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnGetShipments").PerformClick());
+			// The box is answered; its 5-second closer would outlive the form and close a later
+			// test's box.
+			Clerk.Field<Timer>(m_receipt, "timerCloseMessageBox").Enabled = false;
+		}
+
+		[TearDown]
+		public void Close()
+		{
+			Clerk.Answer("Exit", DialogResult.Yes);
+			Clerk.Run(() => m_receipt.Close());
+			m_receipt.Dispose();
+			Session.RestoreSettings();
+		}
+
+		/// <summary>
+		/// Opens the scan screen from Scan and scans the label on the screen's next turn, so that
+		/// a box it raises is answered by the step queued after it; then OK. Returns the result
+		/// line.
+		/// </summary>
+		private string Scan(string label, string box = null, DialogResult answer = DialogResult.OK)
+		{
+			string result = null;
+			Clerk.On<ScanForm>(f => f.BeginInvoke((Action)delegate
+			{
+				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), label);
+				result = Clerk.Field<Label>(f, "lblResult").Text;
+				Clerk.Field<Button>(f, "btnOK").PerformClick();
+			}));
+			if (box != null)
+				Clerk.Answer(box, answer);
+			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnScan").PerformClick());
+			return result;
+		}
+
+		private string Count(string name)
+		{
+			return Clerk.Field<Label>(m_receipt, name).Text;
+		}
+
+		[Test]
+		public void PackageScanReceivesThatPackage()
+		{
+			Scan("PKG5005");
+
+			Assert.That(Receipt.Receipt.IsPackageReceived(1004, 5005), Is.True);
+			Assert.That(Receipt.Receipt.IsPackageReceived(1004, 5006), Is.False);
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo("1"));
+		}
+
+		[Test]
+		public void ShipmentNumberScanReceivesEveryPackage()
+		{
+			Scan("SHP1001");
+
+			Assert.That(Receipt.Receipt.IsShipmentReceived(1001), Is.True);
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo("2"));
+			Assert.That(Count("lblCompleteMasters"), Is.EqualTo("0"));
+		}
+
+		[Test]
+		public void MasterScanReceivesItsPackagesAndShowsTheDestination()
+		{
+			string result = Scan("MB100");
+
+			Assert.That(result, Does.Contain("DAL - Dallas Terminal"));
+			Assert.That(Receipt.Receipt.IsMasterReceived("MB100"), Is.True);
+			Assert.That(Receipt.Receipt.IsPackageReceived(1001, 5001) && Receipt.Receipt.IsPackageReceived(1001, 5002), Is.True);
+			Assert.That(Count("lblCompleteMasters"), Is.EqualTo("1"));
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo("2"));
+		}
+
+		[TestCase("PKG5005")]
+		[TestCase("SHP1004")]
+		[TestCase("MB100")]
+		public void AlreadyScannedIsSaidAndAddsNothing(string label)
+		{
+			Scan(label);
+			string before = Count("lblCompletePackages");
+
+			Assert.That(Scan(label), Does.Contain("already scanned"));
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo(before));
+		}
+
+		[TestCase("PKG9901", false)]
+		[TestCase("MB9901", true)]
+		public void UnknownLabelIsRefusedAndLogged(string label, bool isMaster)
+		{
+			Assert.That(Scan(label), Does.Contain("not found"));
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo("0"));
+
+			// The alerts kept for the label: the scan's one and this one.
+			string[] alerts = Controller.InsertLabelAlertWithReturn(label, isMaster, 1, DateTime.Now.AddDays(-3), DateTime.Now.AddDays(3));
+			Assert.That(alerts.Length, Is.GreaterThan(1));
+			Assert.That(alerts[0], Does.Contain(isMaster ? "master" : "package"));
+		}
+
+		[Test]
+		public void EmptyScanIsRefused()
+		{
+			Scan("", "No Label");
+
+			Assert.That(Clerk.Captions, Does.Contain("No Label"));
+			Assert.That(Count("lblCompletePackages"), Is.EqualTo("0"));
+		}
+
+		[Test]
+		public void OnDemandTreeShrinksAfterAScan()
+		{
+			Clerk.Field<MenuItem>(m_receipt, "miOnDemandScan").PerformClick();
+			int before = -1, after = -1;
+			string[] sids = null;
+			Clerk.On<Receipt.OnDemandScanning>(f =>
+			{
+				TreeView tree = Clerk.Field<TreeView>(f, "tvShipments");
+				before = tree.Nodes[0].Nodes.Count;
+				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), "SHP1006");
+				after = tree.Nodes[0].Nodes.Count;
+				sids = tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+				Clerk.Field<Button>(f, "btnOK").PerformClick();
+			});
+			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnScan").PerformClick());
+
+			// One row per package: SHP1006 had two.
+			Assert.That(before, Is.EqualTo(Receipt.Receipt.GetAllShipments().Count));
+			Assert.That(after, Is.EqualTo(before - 2));
+			Assert.That(sids, Has.No.Member("SID: SHP1006"));
+			Assert.That(sids, Has.Member("SID: SHP1004"));
+		}
+	}
+}
