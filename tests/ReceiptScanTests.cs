@@ -135,18 +135,18 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			{
 				TreeView tree = Clerk.Field<TreeView>(f, "tvShipments");
 				before = tree.Nodes[0].Nodes.Count;
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), "SHP1006");
+				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), "SHP1004");
 				after = tree.Nodes[0].Nodes.Count;
 				sids = tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
 				Clerk.Field<Button>(f, "btnOK").PerformClick();
 			});
 			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnScan").PerformClick());
 
-			// One row per package: SHP1006 had two.
+			// One row per package: SHP1004 had two.
 			Assert.That(before, Is.EqualTo(Receipt.Receipt.GetAllShipments().Count));
 			Assert.That(after, Is.EqualTo(before - 2));
-			Assert.That(sids, Has.No.Member("SID: SHP1006"));
-			Assert.That(sids, Has.Member("SID: SHP1004"));
+			Assert.That(sids, Has.No.Member("SID: SHP1004"));
+			Assert.That(sids, Has.Member("SID: SHP1001"));
 		}
 	}
 }
