@@ -140,6 +140,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		public void BuildPallet_RefusesEmptyWrongAndRepeatedScans()
 		{
 			string[] listed = null;
+			ConfigurationManager.MasterPreamble = "MB";
 			Scan<BuildPallet>("txtMaster", "");
 			Clerk.Answer("No Label");
 			Scan<BuildPallet>("txtMaster", "PKG7001");
