@@ -8,46 +8,18 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
     /// Each package scanned after the master toggles: off the pallet when it is on it, else onto
     /// it. Every toggle is sent at once; the list shows the pallet as it now stands.
     /// </summary>
-    public class ModifyPallet : System.Windows.Forms.Form {
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.TextBox txtMaster;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.TextBox txtPackage;
-        private System.Windows.Forms.ListBox lstPackages;
-        private System.Windows.Forms.Button btnOK;
-
-        private System.ComponentModel.IContainer components = null;
-        private string m_masterLabel = null;
-
+    public class ModifyPallet : PalletForm {
         public ModifyPallet() {
-            InitializeComponent();
+            this.btnOK.Text = "Done";
+            this.Name = "ModifyPallet";
+            this.Text = "Modify Pallet";
         }
 
-        private void txtMaster_KeyDown(object sender, KeyEventArgs e) {
-            if (e.KeyCode != Keys.Enter)
-                return;
-            string label = txtMaster.Text.Trim();
-            if (!PalletUpdate.IsScanned(label))
-                return;
-            m_masterLabel = label;
-            txtMaster.Enabled = false;
-            txtPackage.Enabled = true;
-            txtPackage.Focus();
+        protected override void MasterScanned() {
             ShowPackages();
         }
 
-        private void txtPackage_KeyDown(object sender, KeyEventArgs e) {
-            if (e.KeyCode != Keys.Enter)
-                return;
-            string label = txtPackage.Text.Trim();
-            txtPackage.Text = "";
-            if (!PalletUpdate.IsScanned(label))
-                return;
-            ShipmentLite package = Palletize.GetPackagebyPackageLabel(label);
-            if (package == null) {
-                MessageBox.Show("Package " + label + " was not found!", "Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-                return;
-            }
+        protected override void PackageScanned(ShipmentLite package) {
             List<ShipmentLite> packages = new List<ShipmentLite>();
             packages.Add(package);
             if (package.MASTER_LABEL == m_masterLabel) {
@@ -60,7 +32,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             ShowPackages();
         }
 
-        private void btnOK_Click(object sender, EventArgs e) {
+        protected override void btnOK_Click(object sender, EventArgs e) {
             this.DialogResult = DialogResult.OK;
         }
 
@@ -70,102 +42,5 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
                 lstPackages.Items.Add(package.PACKAGE_LABEL);
             }
         }
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        protected override void Dispose(bool disposing) {
-            if (disposing) {
-                if (components != null) {
-                    components.Dispose();
-                }
-            }
-            base.Dispose(disposing);
-        }
-
-        #region Windows Form Designer generated code
-        /// <summary>
-        /// Required method for Designer support - do not modify
-        /// the contents of this method with the code editor.
-        /// </summary>
-        private void InitializeComponent() {
-            this.label1 = new System.Windows.Forms.Label();
-            this.txtMaster = new System.Windows.Forms.TextBox();
-            this.label2 = new System.Windows.Forms.Label();
-            this.txtPackage = new System.Windows.Forms.TextBox();
-            this.lstPackages = new System.Windows.Forms.ListBox();
-            this.btnOK = new System.Windows.Forms.Button();
-            this.SuspendLayout();
-            // 
-            // label1
-            // 
-            this.label1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-            this.label1.Location = new System.Drawing.Point(6, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(70, 20);
-            this.label1.Text = "Master:";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            // 
-            // txtMaster
-            // 
-            this.txtMaster.Location = new System.Drawing.Point(80, 9);
-            this.txtMaster.Name = "txtMaster";
-            this.txtMaster.Size = new System.Drawing.Size(154, 21);
-            this.txtMaster.TabIndex = 0;
-            this.txtMaster.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtMaster_KeyDown);
-            // 
-            // label2
-            // 
-            this.label2.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
-            this.label2.Location = new System.Drawing.Point(6, 38);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(70, 20);
-            this.label2.Text = "Package:";
-            this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            // 
-            // txtPackage
-            // 
-            this.txtPackage.Enabled = false;
-            this.txtPackage.Location = new System.Drawing.Point(80, 37);
-            this.txtPackage.Name = "txtPackage";
-            this.txtPackage.Size = new System.Drawing.Size(154, 21);
-            this.txtPackage.TabIndex = 1;
-            this.txtPackage.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtPackage_KeyDown);
-            // 
-            // lstPackages
-            // 
-            this.lstPackages.Location = new System.Drawing.Point(6, 66);
-            this.lstPackages.Name = "lstPackages";
-            this.lstPackages.Size = new System.Drawing.Size(228, 158);
-            this.lstPackages.TabIndex = 2;
-            // 
-            // btnOK
-            // 
-            this.btnOK.Location = new System.Drawing.Point(134, 232);
-            this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new System.Drawing.Size(100, 29);
-            this.btnOK.TabIndex = 3;
-            this.btnOK.Text = "Done";
-            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
-            // 
-            // ModifyPallet
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.AutoScroll = true;
-            this.ClientSize = new System.Drawing.Size(240, 268);
-            this.Controls.Add(this.btnOK);
-            this.Controls.Add(this.lstPackages);
-            this.Controls.Add(this.txtPackage);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.txtMaster);
-            this.Controls.Add(this.label1);
-            this.MinimizeBox = false;
-            this.Name = "ModifyPallet";
-            this.Text = "Modify Pallet";
-            this.ResumeLayout(false);
-
-        }
-        #endregion
     }
 }
