@@ -28,12 +28,42 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			m_steps.Enqueue(() =>
 			{
-				Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == caption);
+				Form box = Box(caption);
 				if (box == null)
 					return false;
 				box.DialogResult = result;
 				return true;
 			});
+		}
+
+		/// <summary>
+		/// Answers the "Complete" box of a module's download. The module's 5-second timer that
+		/// would close the box is switched off first: it is not disposed with the form and would
+		/// close a later "Complete" box.
+		/// </summary>
+		public static void AnswerDownload(Form module)
+		{
+			m_steps.Enqueue(() =>
+			{
+				Form box = Box("Complete");
+				if (box == null)
+					return false;
+				Field<Timer>(module, "timerCloseMessageBox").Enabled = false;
+				box.DialogResult = DialogResult.OK;
+				return true;
+			});
+		}
+
+		/// <summary>Downloads the module's shipments with Get Shipments.</summary>
+		public static void GetShipments(Form module)
+		{
+			AnswerDownload(module);
+			Run(() => Click(module, "btnGetShipments"));
+		}
+
+		private static Form Box(string caption)
+		{
+			return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == caption);
 		}
 
 		/// <summary>Acts on the newest open form of type T.</summary>
@@ -47,6 +77,28 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				act(form);
 				return true;
 			});
+		}
+
+		/// <summary>
+		/// Acts on the newest open form of type T on that form's next turn, so that a message box
+		/// or screen the act opens is driven by the steps queued after it (under Mono the timer
+		/// does not tick again while a step of its own holds a modal open).
+		/// </summary>
+		public static void OnNextTurn<T>(Action<T> act) where T : Form
+		{
+			On<T>(form => form.BeginInvoke((MethodInvoker)delegate { act(form); }));
+		}
+
+		/// <summary>Scans into the named text box of the newest form of type T on its next turn.</summary>
+		public static void ScanOnNextTurn<T>(string textBox, string label) where T : Form
+		{
+			OnNextTurn<T>(form => Scan(Field<TextBox>(form, textBox), label));
+		}
+
+		/// <summary>Clicks the named button or menu item of the newest form of type T on its next turn.</summary>
+		public static void ClickOnNextTurn<T>(string name) where T : Form
+		{
+			OnNextTurn<T>(form => Click(form, name));
 		}
 
 		/// <summary>Runs the blocking action while the steps play, and asserts they all ran.</summary>
@@ -108,6 +160,59 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			box.Text = text;
 			MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
 			onKeyDown.Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+		}
+
+		/// <summary>Clicks the form's button or menu item of this name.</summary>
+		public static void Click(Form form, string name)
+		{
+			object control = Field<object>(form, name);
+			if (control is MenuItem)
+				((MenuItem)control).PerformClick();
+			else
+				((IButtonControl)control).PerformClick();
+		}
+
+		/// <summary>The text of the form's label of this name.</summary>
+		public static string LabelText(Form form, string name)
+		{
+			return Field<Label>(form, name).Text;
+		}
+
+		/// <summary>
+		/// Opens the module's scan screen with Scan, scans the label on the screen's next turn (the
+		/// message box it raises, if a caption is given, is answered so), then OK. Returns the
+		/// result line.
+		/// </summary>
+		public static string ScanOnScanForm(Form module, string label, string caption = null, DialogResult answer = DialogResult.OK)
+		{
+			string result = null;
+			OnNextTurn<ScanForm>(form =>
+			{
+				Scan(Field<TextBox>(form, "txtScan"), label);
+				result = LabelText(form, "lblResult");
+				Click(form, "btnOK");
+			});
+			if (caption != null)
+				Answer(caption, answer);
+			Run(() => Click(module, "btnScan"));
+			return result;
+		}
+
+		/// <summary>The first node under these, at any depth, whose text starts with this; null when none.</summary>
+		public static TreeNode FindNode(TreeNodeCollection nodes, string textStart)
+		{
+			return AllNodes(nodes).FirstOrDefault(node => node.Text.StartsWith(textStart));
+		}
+
+		/// <summary>Every node under these, at any depth, parents first.</summary>
+		public static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				yield return node;
+				foreach (TreeNode child in AllNodes(node.Nodes))
+					yield return child;
+			}
 		}
 	}
 }

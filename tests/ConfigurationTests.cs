@@ -6,7 +6,7 @@ using NUnit.Framework;
 namespace Elsazo.CF.MatrixMobileXDock.Tests
 {
 	/// <summary>
-	/// Loading, saving and checking the settings file.
+	/// Loading and checking the settings file (saving is tested through the screens that save).
 	/// </summary>
 	[TestFixture]
 	public class ConfigurationTests
@@ -33,26 +33,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(ConfigurationManager.ConnectionType, Is.EqualTo("Intranet"));
 			Assert.That(ConfigurationManager.SelectedProxyConfiguration.ShipmentTrackingProxyURL, Is.EqualTo("XDockServer.xml"));
 			Assert.That(ConfigurationManager.ValidateConfig(), Is.True);
-		}
-
-		[Test]
-		public void SaveConfigRoundTrips()
-		{
-			ConfigurationManager.ReceiptViewMode = ConfigurationManager.RECEIPT_VIEW_MODE.MASTER;
-			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.ONDEMAND;
-			ConfigurationManager.ConsolScanStyle = ConfigurationManager.SCAN_STYLE.ONDEMAND;
-			ConfigurationManager.DownloadDays = 7;
-			ConfigurationManager.SaveConfig();
-
-			ConfigurationManager.ReceiptViewMode = ConfigurationManager.RECEIPT_VIEW_MODE.SHIPMENT;
-			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
-			ConfigurationManager.ConsolScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
-			ConfigurationManager.DownloadDays = 3;
-			ConfigurationManager.LoadConfig();
-			Assert.That(ConfigurationManager.ReceiptViewMode, Is.EqualTo(ConfigurationManager.RECEIPT_VIEW_MODE.MASTER));
-			Assert.That(ConfigurationManager.ReceiptScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.ONDEMAND));
-			Assert.That(ConfigurationManager.ConsolScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.ONDEMAND));
-			Assert.That(ConfigurationManager.DownloadDays, Is.EqualTo(7));
 		}
 
 		[TestCase("LocationAlias")]

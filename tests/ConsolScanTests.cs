@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -19,11 +18,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			m_consol = new Consol.Consol();
 			m_consol.Show();
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Clerk.Field<Button>(m_consol, "btnGetShipments").PerformClick());
-			// The box is answered; its 5-second closer would outlive the form and close a later
-			// test's box.
-			Clerk.Field<Timer>(m_consol, "timerCloseMessageBox").Enabled = false;
+			Clerk.GetShipments(m_consol);
 		}
 
 		[TearDown]
@@ -36,47 +31,22 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Session.RestoreSettings();
 		}
 
-		/// <summary>
-		/// Opens the scan screen from Scan and scans the label on the screen's next turn, so that
-		/// a box it raises is answered by the step queued after it; then OK. Returns the result
-		/// line.
-		/// </summary>
-		private string Scan(string label, string box = null, DialogResult answer = DialogResult.OK)
-		{
-			string result = null;
-			Clerk.On<ScanForm>(f => f.BeginInvoke((Action)delegate
-			{
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), label);
-				result = Clerk.Field<Label>(f, "lblResult").Text;
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
-			}));
-			if (box != null)
-				Clerk.Answer(box, answer);
-			Clerk.Run(() => Clerk.Field<Button>(m_consol, "btnScan").PerformClick());
-			return result;
-		}
-
-		private string Count(string name)
-		{
-			return Clerk.Field<Label>(m_consol, name).Text;
-		}
-
 		[Test]
 		public void ClassicScanConsolsPackagesAndShipments()
 		{
-			Scan("PKG7014");
-			Scan("SHP1201");
+			Clerk.ScanOnScanForm(m_consol, "PKG7014");
+			Clerk.ScanOnScanForm(m_consol, "SHP1201");
 
 			Assert.That(Consol.Consol.IsPackageConsoled(1208, 7014), Is.True);
 			Assert.That(Consol.Consol.IsShipmentConsoled(1201), Is.True);
 			Assert.That(Consol.Consol.GetScannedPackageCount(), Is.EqualTo(4));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("4"));
+			Assert.That(Clerk.LabelText(m_consol, "lblCompletePackages"), Is.EqualTo("4"));
 		}
 
 		[Test]
 		public void OnDemandTreeShrinksAfterAScan()
 		{
-			Clerk.Field<MenuItem>(m_consol, "miOnDemandScan").PerformClick();
+			Clerk.Click(m_consol, "miOnDemandScan");
 			int before = -1, after = -1;
 			string[] sids = null;
 			Clerk.On<Consol.OnDemandScanning>(f =>
@@ -86,14 +56,14 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), "PKG7014");
 				after = tree.Nodes[0].Nodes.Count;
 				sids = tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
+				Clerk.Click(f, "btnOK");
 			});
-			Clerk.Run(() => Clerk.Field<Button>(m_consol, "btnScan").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_consol, "btnScan"));
 
 			Assert.That(before, Is.EqualTo(Consol.Consol.GetAllShipments().Count));
 			Assert.That(after, Is.EqualTo(before - 1));
 			Assert.That(sids, Has.No.Member("SID: SHP1208"));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("1"));
+			Assert.That(Clerk.LabelText(m_consol, "lblCompletePackages"), Is.EqualTo("1"));
 		}
 
 		/// <summary>
@@ -107,12 +77,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			ConfigurationManager.MixedMasterConsol = policy;
 
-			string result = Scan("MB201", answer == DialogResult.None ? null : "Mixed Master", answer);
+			string result = Clerk.ScanOnScanForm(m_consol, "MB201", answer == DialogResult.None ? null : "Mixed Master", answer);
 
 			Assert.That(Clerk.Captions.Contains("Mixed Master"), Is.EqualTo(answer != DialogResult.None));
 			Assert.That(Consol.Consol.IsMasterConsoled("MB201"), Is.EqualTo(taken));
 			Assert.That(Consol.Consol.IsPackageConsoled(1102, 6003) && Consol.Consol.IsPackageConsoled(1103, 6005), Is.EqualTo(taken));
-			Assert.That(Count("lblCompleteMasters"), Is.EqualTo(taken ? "1" : "0"));
+			Assert.That(Clerk.LabelText(m_consol, "lblCompleteMasters"), Is.EqualTo(taken ? "1" : "0"));
 			Assert.That(result, taken ? Does.Contain("Dest: ATL - Atlanta Terminal") : Does.Contain("not scanned"));
 		}
 
@@ -124,10 +94,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[TestCase("MB110", DialogResult.Yes)]
 		public void NotReceivedIsAskedBeforeItIsTaken(string label, DialogResult answer)
 		{
-			Scan(label, "Not Received", answer);
+			Clerk.ScanOnScanForm(m_consol, label, "Not Received", answer);
 
 			Assert.That(Consol.Consol.IsPackageConsoled(1010, 5010), Is.EqualTo(answer == DialogResult.Yes));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo(answer == DialogResult.Yes ? "1" : "0"));
+			Assert.That(Clerk.LabelText(m_consol, "lblCompletePackages"), Is.EqualTo(answer == DialogResult.Yes ? "1" : "0"));
 		}
 	}
 }

@@ -29,8 +29,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[TearDown]
 		public void Close()
 		{
-			// The download's 5-second timer would otherwise close a later test's "Complete" box.
-			Clerk.Field<Timer>(m_form, "timerCloseMessageBox").Enabled = false;
 			if (ConsolForm.GetAllShipments().Count > 0)
 				Clerk.Answer("Exit", DialogResult.Yes);
 			Clerk.Run(() => m_form.Close());
@@ -38,15 +36,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Session.RestoreSettings();
 		}
 
-		private void GetShipments()
-		{
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Clerk.Field<Button>(m_form, "btnGetShipments").PerformClick());
-		}
-
 		private void Upload()
 		{
-			Clerk.Run(() => Clerk.Field<Button>(m_form, "btnUpload").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "btnUpload"));
 		}
 
 		private static List<int> Downloaded()
@@ -54,39 +46,17 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			return ConsolForm.GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().ToList();
 		}
 
-		/// <summary>The first node under these, at any depth, whose text starts with this; null when none.</summary>
-		private static TreeNode Node(TreeNodeCollection nodes, string text)
+		/// <summary>Types the conveyance id into the details screen and presses OK on its next turn.</summary>
+		private static void TypeConveyance(string conveyance)
 		{
-			return All(nodes).FirstOrDefault(n => n.Text.StartsWith(text));
-		}
-
-		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-		{
-			foreach (TreeNode node in nodes)
-			{
-				yield return node;
-				foreach (TreeNode child in All(node.Nodes))
-					yield return child;
-			}
-		}
-
-		/// <summary>Picks the node and clicks the menu item once the current timer step has returned (it opens a modal).</summary>
-		private static void PickLater(ConsolView view, TreeNode node, string menuItem)
-		{
-			Clerk.Field<TreeView>(view, "tvShipments").SelectedNode = node;
-			view.BeginInvoke((MethodInvoker)Clerk.Field<MenuItem>(view, menuItem).PerformClick);
-		}
-
-		private static void TypeConveyance(Details details, string conveyance)
-		{
-			Clerk.Field<TextBox>(details, "txtConveyanceId").Text = conveyance;
-			details.BeginInvoke((MethodInvoker)Clerk.Field<Button>(details, "btnOK").PerformClick);
+			Clerk.On<Details>(d => Clerk.Field<TextBox>(d, "txtConveyanceId").Text = conveyance);
+			Clerk.ClickOnNextTurn<Details>("btnOK");
 		}
 
 		[Test]
 		public void GetShipments_DownloadsTheReceivedAndTheNotReceivedShipments()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 
 			List<int> ids = Downloaded();
 			Assert.That(ids, Is.SupersetOf(new[] { 1101, 1102, 1103, 1001, 1002, 1003 }));
@@ -94,13 +64,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(ConsolForm.GetNextDestinationEntities(), Is.EqualTo(new[] { 400 }), "1102 and 1103 go on to CHI");
 			Assert.That(ConsolForm.GetShipmentsNotReceived(), Is.SupersetOf(new[] { 1001, 1002, 1003 }));
 			Assert.That(ConsolForm.GetShipmentsNotReceived(), Has.None.InRange(1100, 1299));
-			Assert.That(Clerk.Field<Label>(m_form, "lblTotalPackages").Text, Is.EqualTo(ConsolForm.GetAllShipments().Count.ToString()));
+			Assert.That(Clerk.LabelText(m_form, "lblTotalPackages"), Is.EqualTo(ConsolForm.GetAllShipments().Count.ToString()));
 		}
 
 		[Test]
 		public void View_DrawsEachViewAndOpensTheDetails()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolMaster("MB201");
 			ConsolForm.ConsolShipment(1101);
 			var trees = new Dictionary<string, string>();
@@ -116,21 +86,27 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 					trees[view.SelectedItem.ToString()] = string.Join("|", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				}
 				view.SelectedIndex = 0;
-				PickLater(v, Node(tree.Nodes, "SID: SHP1102"), "miViewDetails");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "SID: SHP1102");
 			});
+			Clerk.ClickOnNextTurn<ConsolView>("miViewDetails");
 			Clerk.On<ShipmentDetails>(d =>
 			{
 				shipment = d.Controls["lblShipment"].Text + " " + d.Controls["lblNextStop"].Text;
 				((Button)d.Controls["btnOK"]).PerformClick();
 			});
-			Clerk.On<ConsolView>(v => PickLater(v, Node(Clerk.Field<TreeView>(v, "tvShipments").Nodes, "Pkg Label: PKG6005"), "miViewDetails"));
+			Clerk.On<ConsolView>(v =>
+			{
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "Pkg Label: PKG6005");
+			});
+			Clerk.ClickOnNextTurn<ConsolView>("miViewDetails");
 			Clerk.On<PackageDetails>(d =>
 			{
 				consoled = d.Controls["label8"].Text + " " + d.Controls["lblScanned"].Text;
 				((Button)d.Controls["btnOK"]).PerformClick();
 			});
 			Clerk.On<ConsolView>(v => v.DialogResult = DialogResult.OK);
-			Clerk.Run(() => Clerk.Field<Button>(m_form, "btnView").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
 
 			Assert.That(trees.Keys, Is.EqualTo(new[] { "Shipments", "Shipments by Status", "Master Label", "Destination", "Next Destination", "Scanned Next Destination", "Shipments Not Received" }));
 			Assert.That(trees.Values, Has.All.Not.Empty);
@@ -149,7 +125,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void View_RemoveAllOnADestinationOrAMaster()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolMaster("MB201");
 			ConsolForm.ConsolPackage(1102, 6004);
 			string destination = null, master = null;
@@ -157,23 +133,26 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Clerk.On<ConsolView>(v =>
 			{
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 5;
-				TreeNode next = Clerk.Field<TreeView>(v, "tvShipments").Nodes[0];
-				TreeNode dest = Node(next.Nodes, "Dest: CHI");
-				destination = dest == null ? null : string.Join("|", All(dest.Nodes).Select(n => n.Text));
-				PickLater(v, dest, "miDelete");
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				TreeNode dest = Clerk.FindNode(tree.Nodes[0].Nodes, "Dest: CHI");
+				destination = dest == null ? null : string.Join("|", Clerk.AllNodes(dest.Nodes).Select(n => n.Text));
+				tree.SelectedNode = dest;
 			});
+			Clerk.ClickOnNextTurn<ConsolView>("miDelete");
 			Clerk.Answer(" Shipment Removed ");
 			Clerk.On<ConsolView>(v =>
 			{
 				ConsolForm.ConsolMaster("MB200");
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 5;
-				TreeNode node = Node(Clerk.Field<TreeView>(v, "tvShipments").Nodes, "Master Label: MB200");
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				TreeNode node = Clerk.FindNode(tree.Nodes, "Master Label: MB200");
 				master = node == null ? null : node.FullPath;
-				PickLater(v, node, "miDelete");
+				tree.SelectedNode = node;
 			});
+			Clerk.ClickOnNextTurn<ConsolView>("miDelete");
 			Clerk.Answer(" Shipment Removed ");
 			Clerk.On<ConsolView>(v => v.DialogResult = DialogResult.OK);
-			Clerk.Run(() => Clerk.Field<Button>(m_form, "btnView").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
 
 			Assert.That(destination, Is.EqualTo("Master Labels (1):|Master Label: MB201 (2)|Pkg Label: PKG6003|Pkg Label: PKG6005|Packages (1):|Pkg Label: PKG6004"));
 			Assert.That(master, Does.StartWith("Ultimate Dest (1):"));
@@ -184,12 +163,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void Upload_ConsolidatesThroughTheDetails()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolShipment(1104);
 			DateTime before = DateTime.Now.AddMinutes(-1);
-			Clerk.On<Details>(d => TypeConveyance(d, "TRK900"));
+			TypeConveyance("TRK900");
 			Clerk.Answer("Upload Complete");
-			Clerk.Answer("Complete");
+			Clerk.AnswerDownload(m_form);
 			Upload();
 
 			Assert.That(Downloaded(), Has.No.Member(1104).And.Member(1101));
@@ -200,9 +179,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void Details_RefusesAnEmptyConveyanceId()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolShipment(1107);
-			Clerk.On<Details>(d => TypeConveyance(d, " "));
+			TypeConveyance(" ");
 			Clerk.Answer("Conveyance Id");
 			Clerk.On<Details>(d => d.DialogResult = DialogResult.Cancel);
 			Upload();
@@ -215,17 +194,17 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void Upload_ForTwoDestinationsOffersTheFixReviewAndConsolidatesNothing()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolShipment(1105);
 			ConsolForm.ConsolShipment(1108);
 			string fixView = null;
-			Clerk.On<Details>(d => TypeConveyance(d, "TRK901"));
+			TypeConveyance("TRK901");
 			Clerk.Answer(" Error Uploading ", DialogResult.Yes);
 			Clerk.On<ConsolView>(v =>
 			{
 				ComboBox view = Clerk.Field<ComboBox>(v, "cboView");
 				fixView = view.SelectedItem + (view.Enabled ? "" : " (locked)");
-				Clerk.Field<Button>(v, "btnOK").PerformClick();
+				Clerk.Click(v, "btnOK");
 			});
 			Upload();
 
@@ -234,26 +213,26 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(ConsolForm.GetScannedPackageCount(), Is.EqualTo(2), "the scans stay");
 
 			Clerk.Answer("Clear Scans", DialogResult.Yes);
-			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miClearScans").PerformClick());
-			GetShipments();
+			Clerk.Run(() => Clerk.Click(m_form, "miClearScans"));
+			Clerk.GetShipments(m_form);
 			Assert.That(Downloaded(), Is.SupersetOf(new[] { 1105, 1108 }));
 		}
 
 		[Test]
 		public void MiscMenu_ClearScansAndScanStyle()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolMaster("MB202");
 			ConsolForm.ConsolShipment(1107);
 			ConsolForm.ConveyanceId = "TRK902";
 			Clerk.Answer("Clear Scans", DialogResult.Yes);
-			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miClearScans").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "miClearScans"));
 
 			Assert.That(ConsolForm.GetScannedMasterCount() + ConsolForm.GetScannedPackageCount(), Is.EqualTo(0));
 			Assert.That(ConsolForm.ConveyanceId, Is.Empty);
-			Assert.That(Clerk.Field<Label>(m_form, "lblCompletePackages").Text, Is.EqualTo("0"));
+			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
 
-			Clerk.Field<MenuItem>(m_form, "miOnDemandScan").PerformClick();
+			Clerk.Click(m_form, "miOnDemandScan");
 			ConfigurationManager.LoadConfig();
 			Assert.That(ConfigurationManager.ConsolScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.ONDEMAND));
 			Assert.That(ConfigurationManager.ReceiptScanStyle, Is.EqualTo(ConfigurationManager.SCAN_STYLE.CLASSIC));

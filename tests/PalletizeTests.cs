@@ -27,8 +27,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			m_masterPreamble = ConfigurationManager.MasterPreamble;
 			m_palletize = new PalletizeForm();
 			m_palletize.Show();
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Clerk.Field<Button>(m_palletize, "btnGetShipments").PerformClick());
+			Clerk.GetShipments(m_palletize);
 		}
 
 		[TearDown]
@@ -48,11 +47,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			List<string> masters = rows.Where(r => !r.MASTER_LABELIsNull).Select(r => r.MASTER_LABEL).Distinct().ToList();
 			List<string> mixed = masters.Where(m => rows.Where(r => r.MASTER_LABEL == m).Select(r => r.ULTIMATE_DEST_ID).Distinct().Count() > 1).ToList();
 
-			Assert.That(Text("lblTotalMasters"), Is.EqualTo(masters.Count.ToString()));
-			Assert.That(Text("lblMixedMasters"), Is.EqualTo(mixed.Count.ToString()));
-			Assert.That(Text("lblTotalShipments"), Is.EqualTo(rows.Select(r => r.EM_SHIPMENT_ID).Distinct().Count().ToString()));
-			Assert.That(Text("lblTotalPackages"), Is.EqualTo(rows.Length.ToString()));
-			Assert.That(Text("lblLoosePackages"), Is.EqualTo(rows.Count(r => r.MASTER_LABELIsNull).ToString()));
+			Assert.That(Clerk.LabelText(m_palletize, "lblTotalMasters"), Is.EqualTo(masters.Count.ToString()));
+			Assert.That(Clerk.LabelText(m_palletize, "lblMixedMasters"), Is.EqualTo(mixed.Count.ToString()));
+			Assert.That(Clerk.LabelText(m_palletize, "lblTotalShipments"), Is.EqualTo(rows.Select(r => r.EM_SHIPMENT_ID).Distinct().Count().ToString()));
+			Assert.That(Clerk.LabelText(m_palletize, "lblTotalPackages"), Is.EqualTo(rows.Length.ToString()));
+			Assert.That(Clerk.LabelText(m_palletize, "lblLoosePackages"), Is.EqualTo(rows.Count(r => r.MASTER_LABELIsNull).ToString()));
 
 			// The link lists the mixed masters (MB201 is ATL + DEN) in a message box.
 			Assert.That(mixed, Does.Contain("MB201"));
@@ -66,39 +65,25 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void BuildPallet_PutsScannedPackagesOnANewMaster()
 		{
-			int loose = int.Parse(Text("lblLoosePackages"));
+			int loose = int.Parse(Clerk.LabelText(m_palletize, "lblLoosePackages"));
 			Clerk.On<BuildPallet>(f =>
 			{
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtMaster"), "MB900");
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7001");
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7002");
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
+				Clerk.Click(f, "btnOK");
 			});
-			Clerk.Run(() => Click("btnPalletize"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnPalletize"));
 			AssertMaster("MB900", "PKG7001", "PKG7002");
-			Assert.That(Text("lblLoosePackages"), Is.EqualTo((loose - 2).ToString()));
-
-			// DAL + ATL under DENY: refused, nothing sent.
-			ConfigurationManager.MixedMasterConsol = ConfigurationManager.MIXED_MASTER_CONSOL.DENY;
-			Clerk.On<BuildPallet>(f =>
-			{
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtMaster"), "MB901");
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7003");
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7004");
-			});
-			Press<BuildPallet>("btnOK");
-			Clerk.Answer("Mixed Pallet");
-			Clerk.On<BuildPallet>(f => f.Close());
-			Clerk.Run(() => Click("btnPalletize"));
-			AssertNoMaster("MB901");
+			Assert.That(Clerk.LabelText(m_palletize, "lblLoosePackages"), Is.EqualTo((loose - 2).ToString()));
 		}
 
 		[Test]
 		public void BreakPallet_TakesEveryPackageOffTheMaster()
 		{
-			Scan<BreakPallet>("txtMaster", "MB300");
+			Clerk.ScanOnNextTurn<BreakPallet>("txtMaster", "MB300");
 			Clerk.Answer("Confirm Break", DialogResult.Yes);
-			Clerk.Run(() => Click("btnDepalletize"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnDepalletize"));
 			AssertMaster(null, "PKG7005", "PKG7006");
 			AssertNoMaster("MB300");
 		}
@@ -114,9 +99,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7012"); // on MB304: moved
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7007"); // on MB301: removed
 				shown = Clerk.Field<ListBox>(f, "lstPackages").Items.Cast<string>().ToArray();
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
+				Clerk.Click(f, "btnOK");
 			});
-			Clerk.Run(() => Click("btnModifyPallet"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnModifyPallet"));
 			Assert.That(shown, Is.EquivalentTo(new[] { "PKG7008", "PKG7012", "PKG7014" }));
 			AssertMaster("MB301", "PKG7008", "PKG7012", "PKG7014");
 			AssertMaster("MB304", "PKG7013");
@@ -131,7 +116,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtSource"), "MB302");
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtTarget"), "MB303");
 			});
-			Clerk.Run(() => Click("btnCombinePallet"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnCombinePallet"));
 			AssertMaster("MB303", "PKG7009", "PKG7010", "PKG7011");
 			AssertNoMaster("MB302");
 		}
@@ -141,26 +126,26 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			string[] listed = null;
 			ConfigurationManager.MasterPreamble = "MB";
-			Scan<BuildPallet>("txtMaster", "");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtMaster", "");
 			Clerk.Answer("No Label");
-			Scan<BuildPallet>("txtMaster", "PKG7001");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtMaster", "PKG7001");
 			Clerk.Answer("Invalid Master");
-			Scan<BuildPallet>("txtMaster", "MB905");
-			Press<BuildPallet>("btnOK");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtMaster", "MB905");
+			Clerk.ClickOnNextTurn<BuildPallet>("btnOK");
 			Clerk.Answer("No Packages");
-			Scan<BuildPallet>("txtPackage", "");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtPackage", "");
 			Clerk.Answer("No Label");
-			Scan<BuildPallet>("txtPackage", "PKG9999");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtPackage", "PKG9999");
 			Clerk.Answer("Not Found");
-			Scan<BuildPallet>("txtPackage", "PKG7001");
-			Scan<BuildPallet>("txtPackage", "PKG7001");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtPackage", "PKG7001");
+			Clerk.ScanOnNextTurn<BuildPallet>("txtPackage", "PKG7001");
 			Clerk.Answer("Already Scanned");
 			Clerk.On<BuildPallet>(f =>
 			{
 				listed = Clerk.Field<ListBox>(f, "lstPackages").Items.Cast<string>().ToArray();
 				f.Close();
 			});
-			Clerk.Run(() => Click("btnPalletize"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnPalletize"));
 			Assert.That(listed, Is.EqualTo(new[] { "PKG7001" }));
 			AssertNoMaster("MB905");
 
@@ -173,7 +158,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				taken = Clerk.Field<TextBox>(f, "txtPackage").Enabled;
 				f.Close();
 			});
-			Clerk.Run(() => Click("btnPalletize"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnPalletize"));
 			Assert.That(taken, Is.True);
 			Assert.That(Clerk.Captions, Is.Empty);
 		}
@@ -181,6 +166,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void MixedPackages_FollowMixedMasterConsol()
 		{
+			// DAL + ATL under DENY: refused, nothing sent.
+			ConfigurationManager.MixedMasterConsol = ConfigurationManager.MIXED_MASTER_CONSOL.DENY;
+			BuildMixed("MB901", () => { Clerk.Answer("Mixed Pallet"); Clerk.On<BuildPallet>(f => f.Close()); });
+			AssertNoMaster("MB901");
+
 			// WARN asks: No keeps the screen open and sends nothing, Yes builds the pallet.
 			ConfigurationManager.MixedMasterConsol = ConfigurationManager.MIXED_MASTER_CONSOL.WARN;
 			BuildMixed("MB902", () => { Clerk.Answer("Mixed Pallet", DialogResult.No); Clerk.On<BuildPallet>(f => f.Close()); });
@@ -197,37 +187,37 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			// Combining applies the rule to both pallets' packages.
 			ConfigurationManager.MixedMasterConsol = ConfigurationManager.MIXED_MASTER_CONSOL.DENY;
 			Clerk.On<CombinePallet>(f => Clerk.Scan(Clerk.Field<TextBox>(f, "txtSource"), "MB303"));
-			Scan<CombinePallet>("txtTarget", "MB903");
+			Clerk.ScanOnNextTurn<CombinePallet>("txtTarget", "MB903");
 			Clerk.Answer("Mixed Pallet");
 			Clerk.On<CombinePallet>(f => f.Close());
-			Clerk.Run(() => Click("btnCombinePallet"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnCombinePallet"));
 			AssertMaster("MB303", "PKG7011");
 		}
 
 		[Test]
 		public void BreakPallet_RefusesAMasterWithoutPackagesAndKeepsItOnNo()
 		{
-			Scan<BreakPallet>("txtMaster", "MB999");
+			Clerk.ScanOnNextTurn<BreakPallet>("txtMaster", "MB999");
 			Clerk.Answer("No Packages");
-			Scan<BreakPallet>("txtMaster", "MB304");
+			Clerk.ScanOnNextTurn<BreakPallet>("txtMaster", "MB304");
 			Clerk.Answer("Confirm Break", DialogResult.No);
 			Clerk.On<BreakPallet>(f => f.Close());
-			Clerk.Run(() => Click("btnDepalletize"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnDepalletize"));
 			AssertMaster("MB304", "PKG7013");
 		}
 
 		[Test]
 		public void CombinePallet_RefusesAnEmptyOrTheSameMaster()
 		{
-			Scan<CombinePallet>("txtSource", "MB999");
+			Clerk.ScanOnNextTurn<CombinePallet>("txtSource", "MB999");
 			Clerk.Answer("No Packages");
-			Scan<CombinePallet>("txtSource", "MB303");
-			Scan<CombinePallet>("txtTarget", "MB303");
+			Clerk.ScanOnNextTurn<CombinePallet>("txtSource", "MB303");
+			Clerk.ScanOnNextTurn<CombinePallet>("txtTarget", "MB303");
 			Clerk.Answer("Same Master");
-			Scan<CombinePallet>("txtTarget", "MB999");
+			Clerk.ScanOnNextTurn<CombinePallet>("txtTarget", "MB999");
 			Clerk.Answer("No Packages");
 			Clerk.On<CombinePallet>(f => f.Close());
-			Clerk.Run(() => Click("btnCombinePallet"));
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnCombinePallet"));
 			AssertMaster("MB303", "PKG7011");
 		}
 
@@ -240,33 +230,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7003");
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtPackage"), "PKG7004");
 			});
-			Press<BuildPallet>("btnOK");
+			Clerk.ClickOnNextTurn<BuildPallet>("btnOK");
 			then();
-			Clerk.Run(() => Click("btnPalletize"));
-		}
-
-		/// <summary>
-		/// Scans from the form's message queue, so that the next steps can answer the message box
-		/// the scan opens.
-		/// </summary>
-		private static void Scan<T>(string box, string label) where T : Form
-		{
-			Clerk.On<T>(f => f.BeginInvoke((Action)delegate { Clerk.Scan(Clerk.Field<TextBox>(f, box), label); }));
-		}
-
-		private static void Press<T>(string button) where T : Form
-		{
-			Clerk.On<T>(f => f.BeginInvoke((Action)delegate { Clerk.Field<Button>(f, button).PerformClick(); }));
-		}
-
-		private void Click(string button)
-		{
-			Clerk.Field<Button>(m_palletize, button).PerformClick();
-		}
-
-		private string Text(string label)
-		{
-			return Clerk.Field<Label>(m_palletize, label).Text;
+			Clerk.Run(() => Clerk.Click(m_palletize, "btnPalletize"));
 		}
 
 		private static ShipmentLite[] Download()

@@ -18,11 +18,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			m_receipt = new Receipt.Receipt();
 			m_receipt.Show();
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnGetShipments").PerformClick());
-			// The box is answered; its 5-second closer would outlive the form and close a later
-			// test's box.
-			Clerk.Field<Timer>(m_receipt, "timerCloseMessageBox").Enabled = false;
+			Clerk.GetShipments(m_receipt);
 		}
 
 		[TearDown]
@@ -34,61 +30,36 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Session.RestoreSettings();
 		}
 
-		/// <summary>
-		/// Opens the scan screen from Scan and scans the label on the screen's next turn, so that
-		/// a box it raises is answered by the step queued after it; then OK. Returns the result
-		/// line.
-		/// </summary>
-		private string Scan(string label, string box = null, DialogResult answer = DialogResult.OK)
-		{
-			string result = null;
-			Clerk.On<ScanForm>(f => f.BeginInvoke((Action)delegate
-			{
-				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), label);
-				result = Clerk.Field<Label>(f, "lblResult").Text;
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
-			}));
-			if (box != null)
-				Clerk.Answer(box, answer);
-			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnScan").PerformClick());
-			return result;
-		}
-
-		private string Count(string name)
-		{
-			return Clerk.Field<Label>(m_receipt, name).Text;
-		}
-
 		[Test]
 		public void PackageScanReceivesThatPackage()
 		{
-			Scan("PKG5005");
+			Clerk.ScanOnScanForm(m_receipt, "PKG5005");
 
 			Assert.That(Receipt.Receipt.IsPackageReceived(1004, 5005), Is.True);
 			Assert.That(Receipt.Receipt.IsPackageReceived(1004, 5006), Is.False);
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("1"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("1"));
 		}
 
 		[Test]
 		public void ShipmentNumberScanReceivesEveryPackage()
 		{
-			Scan("SHP1001");
+			Clerk.ScanOnScanForm(m_receipt, "SHP1001");
 
 			Assert.That(Receipt.Receipt.IsShipmentReceived(1001), Is.True);
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("2"));
-			Assert.That(Count("lblCompleteMasters"), Is.EqualTo("0"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("2"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompleteMasters"), Is.EqualTo("0"));
 		}
 
 		[Test]
 		public void MasterScanReceivesItsPackagesAndShowsTheDestination()
 		{
-			string result = Scan("MB100");
+			string result = Clerk.ScanOnScanForm(m_receipt, "MB100");
 
 			Assert.That(result, Does.Contain("DAL - Dallas Terminal"));
 			Assert.That(Receipt.Receipt.IsMasterReceived("MB100"), Is.True);
 			Assert.That(Receipt.Receipt.IsPackageReceived(1001, 5001) && Receipt.Receipt.IsPackageReceived(1001, 5002), Is.True);
-			Assert.That(Count("lblCompleteMasters"), Is.EqualTo("1"));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("2"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompleteMasters"), Is.EqualTo("1"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("2"));
 		}
 
 		[TestCase("PKG5005")]
@@ -96,19 +67,19 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[TestCase("MB100")]
 		public void AlreadyScannedIsSaidAndAddsNothing(string label)
 		{
-			Scan(label);
-			string before = Count("lblCompletePackages");
+			Clerk.ScanOnScanForm(m_receipt, label);
+			string before = Clerk.LabelText(m_receipt, "lblCompletePackages");
 
-			Assert.That(Scan(label), Does.Contain("already scanned"));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo(before));
+			Assert.That(Clerk.ScanOnScanForm(m_receipt, label), Does.Contain("already scanned"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo(before));
 		}
 
 		[TestCase("PKG9901", false)]
 		[TestCase("MB9901", true)]
 		public void UnknownLabelIsRefusedAndLogged(string label, bool isMaster)
 		{
-			Assert.That(Scan(label), Does.Contain("not found"));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("0"));
+			Assert.That(Clerk.ScanOnScanForm(m_receipt, label), Does.Contain("not found"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("0"));
 
 			// The alerts kept for the label: the scan's one and this one.
 			string[] alerts = Controller.InsertLabelAlertWithReturn(label, isMaster, 1, DateTime.Now.AddDays(-3), DateTime.Now.AddDays(3));
@@ -119,16 +90,16 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void EmptyScanIsRefused()
 		{
-			Scan("", "No Label");
+			Clerk.ScanOnScanForm(m_receipt, "", "No Label");
 
 			Assert.That(Clerk.Captions, Does.Contain("No Label"));
-			Assert.That(Count("lblCompletePackages"), Is.EqualTo("0"));
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("0"));
 		}
 
 		[Test]
 		public void OnDemandTreeShrinksAfterAScan()
 		{
-			Clerk.Field<MenuItem>(m_receipt, "miOnDemandScan").PerformClick();
+			Clerk.Click(m_receipt, "miOnDemandScan");
 			int before = -1, after = -1;
 			string[] sids = null;
 			Clerk.On<Receipt.OnDemandScanning>(f =>
@@ -138,9 +109,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				Clerk.Scan(Clerk.Field<TextBox>(f, "txtScan"), "SHP1004");
 				after = tree.Nodes[0].Nodes.Count;
 				sids = tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
-				Clerk.Field<Button>(f, "btnOK").PerformClick();
+				Clerk.Click(f, "btnOK");
 			});
-			Clerk.Run(() => Clerk.Field<Button>(m_receipt, "btnScan").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_receipt, "btnScan"));
 
 			// One row per package: SHP1004 had two.
 			Assert.That(before, Is.EqualTo(Receipt.Receipt.GetAllShipments().Count));

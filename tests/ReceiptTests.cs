@@ -28,8 +28,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[TearDown]
 		public void Close()
 		{
-			// The download's 5-second timer would otherwise close a later test's "Complete" box.
-			Clerk.Field<Timer>(m_form, "timerCloseMessageBox").Enabled = false;
 			if (ReceiptForm.GetAllShipments().Count > 0)
 				Clerk.Answer("Exit", DialogResult.Yes);
 			Clerk.Run(() => m_form.Close());
@@ -37,56 +35,22 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Session.RestoreSettings();
 		}
 
-		private void Click(string button)
-		{
-			Clerk.Field<Button>(m_form, button).PerformClick();
-		}
-
-		private void GetShipments()
-		{
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Click("btnGetShipments"));
-		}
-
 		private static List<int> Downloaded()
 		{
 			return ReceiptForm.GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().ToList();
 		}
 
-		/// <summary>The first node, at any depth, whose text starts with this; null when none.</summary>
-		private static TreeNode Node(TreeView tree, string text)
-		{
-			return All(tree.Nodes).FirstOrDefault(n => n.Text.StartsWith(text));
-		}
-
-		private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-		{
-			foreach (TreeNode node in nodes)
-			{
-				yield return node;
-				foreach (TreeNode child in All(node.Nodes))
-					yield return child;
-			}
-		}
-
-		/// <summary>Clicks a menu item once the current timer step has returned (it may open a modal).</summary>
-		private static void Later(Form form, string menuItem)
-		{
-			MenuItem item = Clerk.Field<MenuItem>(form, menuItem);
-			form.BeginInvoke((MethodInvoker)item.PerformClick);
-		}
-
 		[Test]
 		public void GetShipments_DownloadsTheShipmentsArrivingInTheWindow()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 
 			List<int> ids = Downloaded();
 			Assert.That(ids, Is.SupersetOf(new[] { 1001, 1002, 1003 }));
 			Assert.That(ids, Is.SubsetOf(new[] { 1001, 1002, 1003, 1004, 1005, 1006, 1007, 1010 }), "1020 is outside the window, 1030 arrives elsewhere");
-			Assert.That(Clerk.Field<Label>(m_form, "lblTotalPackages").Text, Is.EqualTo(ReceiptForm.GetAllShipments().Count.ToString()));
-			Assert.That(Clerk.Field<Label>(m_form, "lblTotalMasters").Text, Is.EqualTo(ReceiptForm.GetMasters().Count.ToString()));
-			Assert.That(Clerk.Field<Label>(m_form, "lblCompletePackages").Text, Is.EqualTo("0"));
+			Assert.That(Clerk.LabelText(m_form, "lblTotalPackages"), Is.EqualTo(ReceiptForm.GetAllShipments().Count.ToString()));
+			Assert.That(Clerk.LabelText(m_form, "lblTotalMasters"), Is.EqualTo(ReceiptForm.GetMasters().Count.ToString()));
+			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
 			Assert.That(Clerk.Field<Button>(m_form, "btnView").Enabled && Clerk.Field<Button>(m_form, "btnUpload").Enabled, Is.True);
 		}
 
@@ -94,7 +58,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[TestCase(ConfigurationManager.RECEIPT_VIEW_MODE.MASTER, "Master Label")]
 		public void View_StartsOnTheSavedViewMode(ConfigurationManager.RECEIPT_VIEW_MODE mode, string view)
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ConfigurationManager.ReceiptViewMode = mode;
 			string shown = null;
 			Clerk.On<ReceiptView>(v =>
@@ -102,7 +66,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				shown = Clerk.Field<ComboBox>(v, "cboView").SelectedItem.ToString();
 				v.DialogResult = DialogResult.OK;
 			});
-			Clerk.Run(() => Click("btnView"));
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
 
 			Assert.That(shown, Is.EqualTo(view));
 		}
@@ -110,7 +74,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void View_DrawsEachViewAndOpensTheDetails()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceiveMaster("MB100");
 			var trees = new Dictionary<string, string>();
 			string shipment = null, package = null, received = null;
@@ -125,9 +89,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 					trees[view.SelectedItem.ToString()] = string.Join("|", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				}
 				view.SelectedIndex = 0;
-				tree.SelectedNode = Node(tree, "SID: SHP1001");
-				Later(v, "miViewDetails");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "SID: SHP1001");
 			});
+			Clerk.ClickOnNextTurn<ReceiptView>("miViewDetails");
 			Clerk.On<ShipmentDetails>(d =>
 			{
 				shipment = d.Controls["lblShipment"].Text + " " + d.Controls["lblPackages"].Text;
@@ -137,9 +101,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			{
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 2;
 				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
-				tree.SelectedNode = Node(tree, "Pkg Label: PKG5002");
-				Later(v, "miViewDetails");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "Pkg Label: PKG5002");
 			});
+			Clerk.ClickOnNextTurn<ReceiptView>("miViewDetails");
 			Clerk.On<PackageDetails>(d =>
 			{
 				package = d.Controls["lblPackage"].Text + " " + d.Controls["lblMaster"].Text;
@@ -147,7 +111,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				((Button)d.Controls["btnOK"]).PerformClick();
 			});
 			Clerk.On<ReceiptView>(v => v.DialogResult = DialogResult.OK);
-			Clerk.Run(() => Click("btnView"));
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
 
 			Assert.That(trees.Keys, Is.EqualTo(new[] { "Shipments", "Shipments by Status", "Master Label", "Destination" }));
 			Assert.That(trees["Shipments"], Does.StartWith("Shipments ("));
@@ -162,7 +126,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void View_ClearTakesTheSelectedShipmentPackageOrMasterOutOfTheScans()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceiveShipment(1003);
 			ReceiptForm.ReceivePackage(1001, 5001);
 			ReceiptForm.ReceiveMaster("MB110");
@@ -174,18 +138,18 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
 				MenuItem clear = Clerk.Field<MenuItem>(v, "miClear");
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 0;
-				tree.SelectedNode = Node(tree, "SID: SHP1003");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "SID: SHP1003");
 				clear.PerformClick();
-				tree.SelectedNode = Node(tree, "Pkg Label: PKG5001");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "Pkg Label: PKG5001");
 				clear.PerformClick();
-				TreeNode again = Node(tree, "Pkg Label: PKG5001");
+				TreeNode again = Clerk.FindNode(tree.Nodes, "Pkg Label: PKG5001");
 				redrawn = again != null && again.ForeColor == System.Drawing.Color.Black;
 				Clerk.Field<ComboBox>(v, "cboView").SelectedIndex = 2;
-				tree.SelectedNode = Node(tree, "Master: MB110");
+				tree.SelectedNode = Clerk.FindNode(tree.Nodes, "Master: MB110");
 				clear.PerformClick();
 				v.DialogResult = DialogResult.OK;
 			});
-			Clerk.Run(() => Click("btnView"));
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
 
 			Assert.That(redrawn, Is.True);
 			Assert.That(ReceiptForm.IsPackageReceived(1003, 5004), Is.False);
@@ -197,12 +161,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void Upload_ReceivesTheScannedShipmentsAndListsTheUpload()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceiveShipment(1005);
 			ReceiptForm.ReceiveShipment(1006);
 			Clerk.Answer("Upload Complete");
-			Clerk.Answer("Complete");
-			Clerk.Run(() => Click("btnUpload"));
+			Clerk.AnswerDownload(m_form);
+			Clerk.Run(() => Clerk.Click(m_form, "btnUpload"));
 
 			Assert.That(Downloaded(), Has.No.Member(1005).And.No.Member(1006));
 			Assert.That(Downloaded(), Has.Member(1001));
@@ -213,9 +177,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			{
 				last = Clerk.Field<ListView>(u, "lvDocuments").Items.Cast<ListViewItem>()
 					.Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).LastOrDefault();
-				Clerk.Field<Button>(u, "btnOK").PerformClick();
+				Clerk.Click(u, "btnOK");
 			});
-			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miUploadStatus").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "miUploadStatus"));
 
 			Assert.That(last, Has.Length.EqualTo(5));
 			Assert.That(last[2], Is.EqualTo(Session.User));
@@ -226,11 +190,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void Upload_PartialShipmentAnsweredNoSendsNothing()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceivePackage(1001, 5001);
 			int queued = Controller.GetReceiptUploadDocuments().EAIDocument.Length;
 			Clerk.Answer("Continue Sending", DialogResult.No);
-			Clerk.Run(() => Click("btnUpload"));
+			Clerk.Run(() => Clerk.Click(m_form, "btnUpload"));
 
 			Assert.That(Clerk.Captions, Is.EqualTo(new[] { "Continue Sending" }));
 			Assert.That(Controller.GetReceiptUploadDocuments().EAIDocument.Length, Is.EqualTo(queued));
@@ -240,22 +204,22 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		[Test]
 		public void MiscMenu_ClearScansEmptiesTheScans()
 		{
-			GetShipments();
+			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceiveMaster("MB100");
 			ReceiptForm.ReceivePackage(1004, 5005);
 			Clerk.Answer("Clear Scans", DialogResult.Yes);
-			Clerk.Run(() => Clerk.Field<MenuItem>(m_form, "miClearScans").PerformClick());
+			Clerk.Run(() => Clerk.Click(m_form, "miClearScans"));
 
 			Assert.That(ReceiptForm.IsMasterReceived("MB100") || ReceiptForm.IsPackageReceived(1001, 5001) || ReceiptForm.IsPackageReceived(1004, 5005), Is.False);
-			Assert.That(Clerk.Field<Label>(m_form, "lblCompletePackages").Text, Is.EqualTo("0"));
+			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
 			Assert.That(Downloaded(), Is.Not.Empty, "the download stays");
 		}
 
 		[Test]
 		public void MiscMenu_ViewModeAndScanStyleAreSaved()
 		{
-			Clerk.Field<MenuItem>(m_form, "miMasterView").PerformClick();
-			Clerk.Field<MenuItem>(m_form, "miOnDemandScan").PerformClick();
+			Clerk.Click(m_form, "miMasterView");
+			Clerk.Click(m_form, "miOnDemandScan");
 			ConfigurationManager.ReceiptViewMode = ConfigurationManager.RECEIPT_VIEW_MODE.SHIPMENT;
 			ConfigurationManager.ReceiptScanStyle = ConfigurationManager.SCAN_STYLE.CLASSIC;
 			ConfigurationManager.LoadConfig();

@@ -35,7 +35,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			Clerk.Field<TextBox>(form, "txtUserName").Text = user;
 			Clerk.Field<TextBox>(form, "txtPassword").Text = password;
-			Clerk.Run(() => Clerk.Field<Button>(form, "btnLogin").PerformClick());
+			Clerk.Run(() => Clerk.Click(form, "btnLogin"));
 		}
 
 		[Test]
@@ -54,12 +54,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 
 				// A module opens only on a valid configuration.
 				Clerk.On<Palletize.Palletize>(palletize => palletize.Close());
-				Clerk.Run(() => Clerk.Field<Button>(form, "btnPalletize").PerformClick());
+				Clerk.Run(() => Clerk.Click(form, "btnPalletize"));
 				Assert.That(Clerk.Captions, Is.Empty);
 
 				ConfigurationManager.LocationAlias = "";
 				Clerk.Answer("Invalid Configuration");
-				Clerk.Run(() => Clerk.Field<Button>(form, "btnPalletize").PerformClick());
+				Clerk.Run(() => Clerk.Click(form, "btnPalletize"));
 				Assert.That(Clerk.Captions, Is.EqualTo(new[] { "Invalid Configuration" }));
 			}
 		}
@@ -88,12 +88,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				form.Show();
 				Clerk.On<Setup>(setup =>
 				{
-					locationName = Clerk.Field<Label>(setup, "lblLocationName").Text;
+					locationName = Clerk.LabelText(setup, "lblLocationName");
 					Clerk.Field<TextBox>(setup, "txtLocationAlias").Text = "DAL";
 					Clerk.Field<NumericUpDown>(setup, "nudDownloadDays").Value = 5;
-					Clerk.Field<Button>(setup, "btnSave").PerformClick();
+					Clerk.Click(setup, "btnSave");
 				});
-				Clerk.Run(() => Clerk.Field<MenuItem>(form, "miSetup").PerformClick());
+				Clerk.Run(() => Clerk.Click(form, "miSetup"));
 			}
 			Assert.That(locationName, Is.EqualTo("Memphis Crossdock"));
 
@@ -114,12 +114,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 				setup.Show();
 				Clerk.Field<TextBox>(setup, "txtLocationAlias").Text = "XXX";
 				Clerk.Answer("Invalid Location");
-				Clerk.Run(() => Clerk.Field<Button>(setup, "btnSave").PerformClick());
+				Clerk.Run(() => Clerk.Click(setup, "btnSave"));
 
 				Clerk.Field<TextBox>(setup, "txtLocationAlias").Text = "DAL";
 				Clerk.Field<TextBox>(setup, "txtBusinessUnit").Text = "one";
 				Clerk.Answer("Invalid Business Unit");
-				Clerk.Run(() => Clerk.Field<Button>(setup, "btnSave").PerformClick());
+				Clerk.Run(() => Clerk.Click(setup, "btnSave"));
 			}
 			Assert.That(File.ReadAllText(Session.SettingsFile), Is.EqualTo(shipped));
 			Assert.That(ConfigurationManager.LocationAlias, Is.EqualTo("MEM"));
