@@ -6,7 +6,8 @@ using NUnit.Framework;
 namespace Elsazo.CF.MatrixMobileXDock.Tests
 {
 	/// <summary>
-	/// Loading and checking the settings file (saving is tested through the screens that save).
+	/// Loading, saving and checking the settings file (the values the screens save are tested
+	/// through those screens).
 	/// </summary>
 	[TestFixture]
 	public class ConfigurationTests
@@ -47,6 +48,21 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.Throws<ApplicationException>(() => ConfigurationManager.LoadConfig());
 			Assert.That(ConfigurationManager.DownloadDays, Is.EqualTo(8));
 			Assert.That(ConfigurationManager.LocationAlias, Is.EqualTo("MEM"));
+		}
+
+		[Test]
+		public void SaveConfigWritesNoBusinessUnitAsEmptyAndLoadConfigReadsItBack()
+		{
+			ConfigurationManager.BusinessUnitId = null;
+			ConfigurationManager.SaveConfig();
+			ConfigurationManager.BusinessUnitId = 1;
+			ConfigurationManager.LoadConfig();
+			Assert.That(ConfigurationManager.BusinessUnitId, Is.Null);
+
+			bool valid = true;
+			Clerk.Answer("Invalid Configuration");
+			Clerk.Run(() => valid = ConfigurationManager.ValidateConfig());
+			Assert.That(valid, Is.False);
 		}
 
 		[Test]
