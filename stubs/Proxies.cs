@@ -130,7 +130,7 @@ namespace Elsazo.MatrixMobile.CF.ProxyObjects
 
 		public Trip GetTripByIdAndPopulationLevel(int languageId, int businessUnitId, int tripId, int populationLevel)
 		{
-			return Server.GetTrip(tripId, populationLevel);
+			return Server.GetTrip(tripId);
 		}
 
 		public Trip[] GetTripsByConveyanceIDNumberAndDate(int languageId, int businessUnitId, string conveyanceIdNumber, DateTime startDate, DateTime endDate)

@@ -410,7 +410,7 @@ namespace Elsazo.MatrixMobile.CF.ProxyObjects
 			};
 		}
 
-		public Trip GetTrip(int tripId, int populationLevel)
+		public Trip GetTrip(int tripId)
 		{
 			return Copy(FindTrip(tripId));
 		}
