@@ -25,11 +25,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             txtMaster.Text = "";
             if (!PalletUpdate.IsScanned(label))
                 return;
-            List<ShipmentLite> packages = Palletize.GetPackagesForMaster(label);
-            if (packages.Count == 0) {
-                MessageBox.Show("No packages were downloaded for master " + label + "!", "No Packages", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+            List<ShipmentLite> packages = PalletUpdate.PackagesOf(label);
+            if (packages.Count == 0)
                 return;
-            }
             if (MessageBox.Show("Are you sure you want to break pallet " + label + " of " + packages.Count.ToString() + " packages?", "Confirm Break", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
                 return;
             if (PalletUpdate.Break(label, packages))

@@ -24,7 +24,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             if (e.KeyCode != Keys.Enter)
                 return;
             string label = txtSource.Text.Trim();
-            if (!PalletUpdate.IsScanned(label) || !HasPackages(label)) {
+            if (!PalletUpdate.IsScanned(label) || PalletUpdate.PackagesOf(label).Count == 0) {
                 txtSource.Text = "";
                 return;
             }
@@ -45,22 +45,16 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
                 MessageBox.Show("The target master must differ from the source master!", "Same Master", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 return;
             }
-            if (!HasPackages(label))
+            List<ShipmentLite> targetPackages = PalletUpdate.PackagesOf(label);
+            if (targetPackages.Count == 0)
                 return;
             List<ShipmentLite> sourcePackages = Palletize.GetPackagesForMaster(m_sourceLabel);
             List<ShipmentLite> allPackages = new List<ShipmentLite>(sourcePackages);
-            allPackages.AddRange(Palletize.GetPackagesForMaster(label));
+            allPackages.AddRange(targetPackages);
             if (!PalletUpdate.MixedAllowed(allPackages))
                 return;
             if (PalletUpdate.Build(label, sourcePackages, ConfigurationManager.AuditActionsTypeCode.PACKAGE_MOVED_TO_PALLET))
                 this.DialogResult = DialogResult.OK;
-        }
-
-        private bool HasPackages(string label) {
-            if (Palletize.GetPackagesForMaster(label).Count > 0)
-                return true;
-            MessageBox.Show("No packages were downloaded for master " + label + "!", "No Packages", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-            return false;
         }
 
         /// <summary>

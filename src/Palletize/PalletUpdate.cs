@@ -59,6 +59,16 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             return false;
         }
 
+        /// <summary>
+        /// The downloaded packages of a master; when there are none, says so.
+        /// </summary>
+        public static List<ShipmentLite> PackagesOf(string masterLabel) {
+            List<ShipmentLite> packages = Palletize.GetPackagesForMaster(masterLabel);
+            if (packages.Count == 0)
+                MessageBox.Show("No packages were downloaded for master " + masterLabel + "!", "No Packages", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+            return packages;
+        }
+
         private static XDockUpdateContext NewContext(string masterLabel, int[] packageIds, ConfigurationManager.AuditActionsTypeCode action) {
             XDockUpdateContext updateCtx = new XDockUpdateContext();
             updateCtx.MASTER_LABEL = masterLabel;
