@@ -44,6 +44,15 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		}
 
 		[Test]
+		public void ShipmentNumberAfterOneOfItsPackagesHoldsEachPackageOnce()
+		{
+			Clerk.ScanOnScanForm(m_consol, "PKG6006");
+			Clerk.ScanOnScanForm(m_consol, "SHP1104");
+
+			Assert.That(Clerk.LabelText(m_consol, "lblCompletePackages"), Is.EqualTo("2"));
+		}
+
+		[Test]
 		public void OnDemandTreeShrinksAfterAScan()
 		{
 			Clerk.Click(m_consol, "miOnDemandScan");

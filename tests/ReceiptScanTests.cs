@@ -51,6 +51,15 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		}
 
 		[Test]
+		public void ShipmentNumberAfterOneOfItsPackagesHoldsEachPackageOnce()
+		{
+			Clerk.ScanOnScanForm(m_receipt, "PKG5005");
+			Clerk.ScanOnScanForm(m_receipt, "SHP1004");
+
+			Assert.That(Clerk.LabelText(m_receipt, "lblCompletePackages"), Is.EqualTo("2"));
+		}
+
+		[Test]
 		public void MasterScanReceivesItsPackagesAndShowsTheDestination()
 		{
 			string result = Clerk.ScanOnScanForm(m_receipt, "MB100");

@@ -52,8 +52,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		/// </summary>
 		private static ArrayList m_scannedMastersConsol = new ArrayList();
 		/// <summary>
-		/// This holds one entry per scanned (shipment id, package id) pair. ConsolPackage and
-		/// ConsolShipment add entries without checking for repeats.
+		/// This holds one entry per scanned (shipment id, package id) pair. ConsolPackage adds
+		/// entries without checking for repeats.
 		/// </summary>
 		private static List<ScannedPackages> m_scannedPackagesConsol = new List<ScannedPackages>();
 		/// <summary>
@@ -1222,11 +1222,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		}
 		public static void ConsolShipment(int EMShipmentId) {
 			List<ShipmentLite> packages = GetPackagesForShipment(EMShipmentId);
-			// One package entry is added for each row of the shipment. Entries already present are
-			// added again.
+			// One package entry is added for each row of the shipment not yet scanned.
 			if (packages.Count > 0) {
 				foreach (ShipmentLite package in packages) {
-					m_scannedPackagesConsol.Add(new ScannedPackages(EMShipmentId, package.PACKAGE_ID));
+					if (IsPackageConsoled(EMShipmentId, package.PACKAGE_ID) == false)
+						m_scannedPackagesConsol.Add(new ScannedPackages(EMShipmentId, package.PACKAGE_ID));
 				}
 			}
 			else {

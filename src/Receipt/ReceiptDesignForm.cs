@@ -791,8 +791,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         }
 
         /// <summary>
-        /// Adds a scanned entry for every package of the shipment without checking for earlier
-        /// scans. Shipments with no package rows are recorded by id instead.
+        /// Adds a scanned entry for every package of the shipment not yet scanned. Shipments with
+        /// no package rows are recorded by id instead.
         /// </summary>
         public static void ReceiveShipment(int EMShipmentId)
         {
@@ -802,7 +802,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             {
                 foreach (ShipmentLite package in packages)
                 {
-                    m_scannedPackagesReceipt.Add(new ScannedPackages(EMShipmentId, package.PACKAGE_ID));
+                    if (!IsPackageReceived(EMShipmentId, package.PACKAGE_ID))
+                        m_scannedPackagesReceipt.Add(new ScannedPackages(EMShipmentId, package.PACKAGE_ID));
                 }
             }
             else
