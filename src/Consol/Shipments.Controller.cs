@@ -78,6 +78,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
             // cboView
             // 
             this.cboView.DisplayMember = "Code";
+            this.cboView.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboView.Items.Add("Shipments");
             this.cboView.Items.Add("Shipments by Status");
             this.cboView.Items.Add("Master Label");

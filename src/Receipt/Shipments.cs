@@ -67,6 +67,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             // 
             // cboView
             // 
+            this.cboView.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboView.Items.Add("Shipments");
             this.cboView.Items.Add("Shipments by Status");
             this.cboView.Items.Add("Master Label");
