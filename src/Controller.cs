@@ -111,9 +111,9 @@ namespace Elsazo.CF.MatrixMobileXDock
 				//Badlogin throws a 401 which the proxy egns up with an exception
 				HttpWebResponse response = (HttpWebResponse)exc.Response; 
 				// A rejected login comes back as a 401 WebException. It is treated as a plain
-				// invalid login with no error shown. A null response (no HTTP answer at all) also
-				// returns false silently, and any other status is shown.
-				if (response != null && response.StatusCode != HttpStatusCode.Unauthorized)
+				// invalid login with no error shown. A null response (no HTTP answer at all) and
+				// any other status are shown.
+				if (response == null || response.StatusCode != HttpStatusCode.Unauthorized)
 				{
 					Utilities.ShowError(exc);
 				}
@@ -350,7 +350,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 			catch (System.Web.Services.Protocols.SoapException ex)
 			{
 				// A client fault offers the Fix review of next destinations. Choosing No returns
-				// false, and OK from the Fix dialog also returns false.
+				// false, and closing the Fix dialog, with OK or not, also returns false.
 				if (ex.Code == System.Web.Services.Protocols.SoapException.ClientFaultCode)
 				{
 					if (DialogResult.Yes == MessageBox.Show(ex.Message + "\nWould you like to review next destinations?"," Error Uploading ",MessageBoxButtons.YesNo,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1))
@@ -361,6 +361,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 							if (DialogResult.OK == fixShipments.ShowDialog())
 								return false;
 						}
+						return false;
 					}
 					else
 					{

@@ -191,8 +191,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(ConsolForm.IsShipmentConsoled(1107), Is.True, "the scans stay");
 		}
 
-		[Test]
-		public void Upload_ForTwoDestinationsOffersTheFixReviewAndConsolidatesNothing()
+		/// <summary>The Fix review ends the upload unsent whether it is left with OK or closed.</summary>
+		[TestCase(true)]
+		[TestCase(false)]
+		public void Upload_ForTwoDestinationsOffersTheFixReviewAndConsolidatesNothing(bool ok)
 		{
 			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolShipment(1105);
@@ -204,7 +206,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			{
 				ComboBox view = Clerk.Field<ComboBox>(v, "cboView");
 				fixView = view.SelectedItem + (view.Enabled ? "" : " (locked)");
-				Clerk.Click(v, "btnOK");
+				if (ok)
+					Clerk.Click(v, "btnOK");
+				else
+					v.DialogResult = DialogResult.Cancel;
 			});
 			Upload();
 
