@@ -154,6 +154,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
 		}
 
+		/// <summary>Reads a class's private static field by its name.</summary>
+		public static T Static<T>(Type type, string name)
+		{
+			return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		}
+
 		/// <summary>Types into a text box and presses Enter.</summary>
 		public static void Scan(TextBox box, string text)
 		{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Elsazo.CF.MatrixMobileXDock.Dialogs;
+using Elsazo.MatrixMobile.CF.DomainObjects;
 using NUnit.Framework;
 using ConsolForm = Elsazo.CF.MatrixMobileXDock.Consol.Consol;
 using ConsolView = Elsazo.CF.MatrixMobileXDock.Consol.Shipments;
@@ -46,6 +47,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			return ConsolForm.GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().ToList();
 		}
 
+		/// <summary>The package references that go up with the consol.</summary>
+		private static List<string> References()
+		{
+			return Clerk.Static<List<ShipmentReference>>(typeof(ConsolForm), "m_shipRefs").Select(r => r.REFERENCE_NUMBER).ToList();
+		}
+
 		/// <summary>Types the conveyance id into the details screen and presses OK on its next turn.</summary>
 		private static void TypeConveyance(string conveyance)
 		{
@@ -57,11 +64,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		public void GetShipments_DownloadsTheReceivedAndTheNotReceivedShipments()
 		{
 			Clerk.GetShipments(m_form);
+			Clerk.GetShipments(m_form);
 
 			List<int> ids = Downloaded();
 			Assert.That(ids, Is.SupersetOf(new[] { 1101, 1102, 1103, 1001, 1002, 1003 }));
 			Assert.That(ids, Has.No.Member(1120).And.No.Member(1020).And.No.Member(1030), "outside the window or elsewhere");
-			Assert.That(ConsolForm.GetNextDestinationEntities(), Is.EqualTo(new[] { 400 }), "1102 and 1103 go on to CHI");
+			Assert.That(ConsolForm.GetNextDestinationEntities(), Is.EqualTo(new[] { 200, 400 }), "1109 goes on to DAL; 1102, 1103 and 1110 to CHI");
+			Assert.That(Clerk.Static<List<int>>(typeof(ConsolForm), "m_nextDestShipId"), Is.Unique, "a second download replaces the first");
 			Assert.That(ConsolForm.GetShipmentsNotReceived(), Is.SupersetOf(new[] { 1001, 1002, 1003 }));
 			Assert.That(ConsolForm.GetShipmentsNotReceived(), Has.None.InRange(1100, 1299));
 			Assert.That(Clerk.LabelText(m_form, "lblTotalPackages"), Is.EqualTo(ConsolForm.GetAllShipments().Count.ToString()));
@@ -111,7 +120,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(trees.Keys, Is.EqualTo(new[] { "Shipments", "Shipments by Status", "Master Label", "Destination", "Next Destination", "Scanned Next Destination", "Shipments Not Received" }));
 			Assert.That(trees.Values, Has.All.Not.Empty);
 			Assert.That(trees["Shipments by Status"], Does.Contain("|Partial (1):"), "1102 without PKG6004");
-			Assert.That(trees["Next Destination"], Does.StartWith("Next Destinations (1):|Ultimate Dest ("));
+			Assert.That(trees["Next Destination"], Does.StartWith("Next Destinations (2):|Ultimate Dest ("));
 			Assert.That(trees["Scanned Next Destination"], Is.EqualTo("Next Destinations (1):|Ultimate Dest (1):"), "CHI for 1102 and 1103, DAL for 1101");
 			Assert.That(trees["Shipments Not Received"], Does.StartWith("Shipments Not Received ("));
 			Assert.That(shipment, Is.EqualTo("SHP1102 CHI"));
@@ -158,6 +167,44 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(master, Does.StartWith("Ultimate Dest (1):"));
 			Assert.That(ConsolForm.IsMasterConsoled("MB201") || ConsolForm.IsMasterConsoled("MB200"), Is.False);
 			Assert.That(ConsolForm.GetScannedPackageCount(), Is.EqualTo(0));
+			Assert.That(References(), Is.Empty, "the removed masters' references go with them");
+		}
+
+		/// <summary>
+		/// A next destination lists only the freight bound for it (MB203 is on 1109 for DAL and on
+		/// 1110 for CHI; 1109 also holds MB204), and Remove All on a master takes off the
+		/// references of its own packages.
+		/// </summary>
+		[Test]
+		public void View_EachNextDestinationHoldsItsOwnFreight()
+		{
+			Clerk.GetShipments(m_form);
+			ConsolForm.ConsolMaster("MB201");
+			ConsolForm.ConsolMaster("MB203");
+			ConsolForm.ConsolMaster("MB204");
+			string next = null, scanned = null;
+
+			Clerk.On<ConsolView>(v =>
+			{
+				ComboBox view = Clerk.Field<ComboBox>(v, "cboView");
+				TreeView tree = Clerk.Field<TreeView>(v, "tvShipments");
+				view.SelectedIndex = 4;
+				next = string.Join("|", Clerk.AllNodes(Clerk.FindNode(tree.Nodes[0].Nodes, "Dest: DAL").Nodes).Select(n => n.Text));
+				view.SelectedIndex = 5;
+				TreeNode dal = Clerk.FindNode(tree.Nodes[0].Nodes, "Dest: DAL");
+				scanned = string.Join("|", dal.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+				tree.SelectedNode = Clerk.FindNode(dal.Nodes, "Master Label: MB204");
+			});
+			Clerk.ClickOnNextTurn<ConsolView>("miDelete");
+			Clerk.Answer(" Shipment Removed ");
+			Clerk.On<ConsolView>(v => v.DialogResult = DialogResult.OK);
+			Clerk.Run(() => Clerk.Click(m_form, "btnView"));
+
+			Assert.That(next, Is.EqualTo("Master Labels (2):|Master Label: MB203 (1)|Pkg Label: PKG6012|Master Label: MB204 (1)|Pkg Label: PKG6013|Packages (0):"));
+			Assert.That(scanned, Does.StartWith("Master Label: MB203 (").And.Contains("|Master Label: MB204 (").And.Not.Contains("MB201"));
+			Assert.That(ConsolForm.IsMasterConsoled("MB204"), Is.False);
+			Assert.That(References(), Is.EquivalentTo(new[] { "Package PKG6003 consoled for Master MB201 ", "Package PKG6005 consoled for Master MB201 ",
+				"Package PKG6012 consoled for Master MB203 ", "Package PKG6014 consoled for Master MB203 " }));
 		}
 
 		[Test]
@@ -165,6 +212,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolShipment(1104);
+			Assert.That(ConsolForm.GetCompleteShipments().Select(s => s.EM_SHIPMENT_ID), Is.EqualTo(new[] { 1104 }), "one consol for its two packages");
 			DateTime before = DateTime.Now.AddMinutes(-1);
 			TypeConveyance("TRK900");
 			Clerk.Answer("Upload Complete");
@@ -224,6 +272,20 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		}
 
 		[Test]
+		public void Close_ForgetsTheScansAndTheirReferences()
+		{
+			Clerk.GetShipments(m_form);
+			ConsolForm.ConsolMaster("MB202");
+			Clerk.Answer("Exit", DialogResult.Yes);
+			Clerk.Run(() => m_form.Close());
+			m_form = new ConsolForm();
+			m_form.Show();
+
+			Assert.That(ConsolForm.GetScannedMasterCount() + ConsolForm.GetScannedPackageCount(), Is.EqualTo(0));
+			Assert.That(References(), Is.Empty);
+		}
+
+		[Test]
 		public void MiscMenu_ClearScansAndScanStyle()
 		{
 			Clerk.GetShipments(m_form);
@@ -235,6 +297,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 
 			Assert.That(ConsolForm.GetScannedMasterCount() + ConsolForm.GetScannedPackageCount(), Is.EqualTo(0));
 			Assert.That(ConsolForm.ConveyanceId, Is.Empty);
+			Assert.That(References(), Is.Empty);
 			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
 
 			Clerk.Click(m_form, "miOnDemandScan");

@@ -63,7 +63,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		private static ArrayList m_scannedShipmentsConsol = new ArrayList();
 		/// <summary>
 		/// These references are built per package when a master is scanned and sent with their
-		/// shipment on upload. They are emptied only after a successful upload.
+		/// shipment on upload. They are emptied with the scans.
 		/// </summary>
 		private static List<ShipmentReference> m_shipRefs = new List<ShipmentReference>();
 		public static String ConveyanceId = "";
@@ -425,6 +425,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			m_scannedMastersConsol.Clear();
 			m_scannedPackagesConsol.Clear();
 			m_scannedShipmentsConsol.Clear();
+			m_shipRefs.Clear();
 			ConveyanceId = null;
 		}
 		private void miExit_Click(object sender, System.EventArgs e) {
@@ -438,6 +439,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				m_scannedMastersConsol.Clear();
 				m_scannedPackagesConsol.Clear();
 				m_scannedShipmentsConsol.Clear();
+				m_shipRefs.Clear();
 				ConveyanceId = "";
 				UpdateDisplayCounts();
 			}
@@ -463,6 +465,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				m_scannedMastersConsol.Clear();
 				m_scannedPackagesConsol.Clear();
 				m_scannedShipmentsConsol.Clear();
+				m_shipRefs.Clear();
 				m_shipmentConsolDoc = null;
 
 				StatisticalDiagnostic.StartDiagonisticTest("GetShipmentsToBeConsoled", null);
@@ -543,8 +546,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		}
 
 		private void btnUpload_Click(object sender, System.EventArgs e) {
-			// Each scanned package adds its shipment row here, so a shipment with three scanned
-			// packages appears three times, and a partly scanned shipment is included.
+			// Each shipment with a scanned package is listed once, so a partly scanned shipment is
+			// included.
 			List<ShipmentLite> consolShipments = GetCompleteShipments();
 			if (consolShipments.Count == 0) {
 				MessageBox.Show("There are no shipment consols to be processed!  Please consol some shipments to continue.", "No Consols", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -588,7 +591,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 						// This check runs inside the loop, so the prompt can appear once for each
 						// not-received shipment. Answering No returns before anything is sent and
 						// leaves all scans in place.
-						if (ConfigurationManager.WarnOnUpload == true && m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS.Contains(consolShipment.EM_SHIPMENT_ID)) {
+						if (ConfigurationManager.WarnOnUpload == true && m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS != null && m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS.Contains(consolShipment.EM_SHIPMENT_ID)) {
 							if (MessageBox.Show("Consol contains shipments which have not been received at this location.\nPlease see the Non-Received Shipment view for a complete list.\n\nDo you want to continue?", "Continue", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No) {
 								return;
 							}
@@ -628,9 +631,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			if (m_shipmentConsolDoc != null && m_shipmentConsolDoc.ShipmentLite != null) {
 				#region Shipment Display Info
 				StatisticalDiagnostic.StartSubDiagnostic("UpdateDisplayCounts", "GetAllShipments");
-				// Each row of the document is one package, so this counts rows rather than
-				// distinct shipments. The shipment labels are hidden but still filled.
-				this.lblTotalShipments.Text = GetAllShipments().Count().ToString();
+				// Each row of the document is one package, so distinct shipment ids are counted.
+				// The shipment labels are hidden but still filled.
+				this.lblTotalShipments.Text = GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().Count().ToString();
 				StatisticalDiagnostic.End("UpdateDisplayCounts", "GetAllShipments");
 				StatisticalDiagnostic.StartSubDiagnostic("UpdateDisplayCounts", "GetTotalMasterCount");
 				this.lblTotalMasters.Text = Consol.GetTotalMasterCount().ToString();
@@ -757,7 +760,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			if (retList.Count == 0) {
 				foreach (ScannedPackages package in m_scannedPackagesConsol) {
 					ShipmentLite retShip = shipments.Find(item => item.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID);
-					if (retShip != null) {
+					if (retShip != null && !retList.Contains(retShip)) {
 						retList.Add(retShip);
 					}
 				}
@@ -771,6 +774,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		#region Next Destination
 
 		private void LoadNextDestEMShipIds() {
+			m_nextDestShipId.Clear();
 			foreach (NextIntEntity ni in m_shipmentConsolDoc.NextIntEntity) {
 				m_nextDestShipId.Add(ni.EM_SHIPMENT_ID);
 			}
@@ -861,9 +865,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		public static List<ShipmentLite> GetScanShipmentsForNextDestinationEntityId(int DestinationEntity) {
 			List<ShipmentLite> shipments = new List<ShipmentLite>();
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
-				// Only fully scanned shipments that have a next destination are returned.
+				// Only fully scanned shipments bound for this next destination are returned.
 				if (IsShipmentConsoled(shipment.EM_SHIPMENT_ID)) {
-					if (m_nextDestShipId.Contains(shipment.EM_SHIPMENT_ID)) {
+					if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntity)) {
 						shipments.Add(shipment);
 					}
 				}
@@ -992,7 +996,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			List<string> labels = new List<string>();
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
 
-				if (m_nextDestShipId.Contains(shipment.EM_SHIPMENT_ID)) {
+				if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntityId)) {
 					if (shipment.MASTER_LABELIsNull == false && labels.Contains(shipment.MASTER_LABEL) == false) {
 						labels.Add(shipment.MASTER_LABEL);
 					}
@@ -1042,7 +1046,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			List<ShipmentLite> shipments = new List<ShipmentLite>();
 
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
-				if (m_nextDestShipId.Contains(shipment.EM_SHIPMENT_ID)) {
+				if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntityId)) {
 					shipments.Add(shipment);
 				}
 			}
@@ -1349,10 +1353,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		}
 		public static void DeleteReference(ShipmentLite package) {
 			ShipmentReference delRef = new ShipmentReference();
-			// This removes the first reference of the package's shipment, whichever package of
-			// that shipment it was written for. The list is replaced by a copy instead of being
-			// changed in place.
-			delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID).FirstOrDefault();
+			// This removes the reference written for this package. The list is replaced by a copy
+			// instead of being changed in place.
+			delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL)).FirstOrDefault();
 			if (delRef != null) {
 				List<ShipmentReference> newRefs = new List<ShipmentReference>();
 				newRefs.AddRange(m_shipRefs);
@@ -1385,6 +1388,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				foreach (ShipmentLite package in packages) {
 					if (IsPackageConsoled(package.EM_SHIPMENT_ID, package.PACKAGE_ID) && m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
 						ClearConsoledPackage(package.EM_SHIPMENT_ID, package.PACKAGE_ID);
+						DeleteReference(package);
 						m_scannedShipmentsConsol.Remove(package.EM_SHIPMENT_ID);
 					}
 					else if (IsPackageConsoled(package.EM_SHIPMENT_ID, package.PACKAGE_ID)) {
@@ -1406,6 +1410,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				foreach (ShipmentLite package in packages) {
 					if (IsPackageConsoled(package.EM_SHIPMENT_ID, package.PACKAGE_ID) && !m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
 						ClearConsoledPackage(package.EM_SHIPMENT_ID, package.PACKAGE_ID);
+						DeleteReference(package);
 						m_scannedShipmentsConsol.Remove(package.EM_SHIPMENT_ID);
 					}
 					else if (IsPackageConsoled(package.EM_SHIPMENT_ID, package.PACKAGE_ID)) {
@@ -1641,7 +1646,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 					int countPackages = 0;
 					// get the count of packages that are for this Next Destination.
 					foreach (ShipmentLite sl in packages) {
-						if (m_nextDestShipId.Contains(sl.EM_SHIPMENT_ID)) {
+						if (shipments.Contains(sl)) {
 							countPackages++;
 						}
 					}
@@ -1649,7 +1654,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 					TreeNode master = new TreeNode("Master Label: " + mast + " (" + countPackages + ")");
 					master.Tag = mast;
 					foreach (ShipmentLite package in packages) {
-						if (m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
+						if (shipments.Contains(package)) {
 							TreeNode treePackage;
 							if (package.PACKAGE_LABELIsNull) {
 								treePackage = new TreeNode("Pkg Id: " + package.PACKAGE_ID.ToString());

@@ -350,6 +350,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
             if ((masterCount == 0) && (pkgCount == 0) && (shipCount == 0))
             {
                 MessageBox.Show("There are no scanned items to remove", " No Scanned Items ", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                Cursor.Current = System.Windows.Forms.Cursors.Default;
                 return;
 
             }
@@ -357,10 +358,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
             {
                 if (tn == null)
                 {
+                    Cursor.Current = System.Windows.Forms.Cursors.Default;
                     return;
                 }
                 else if ((tn.Text.StartsWith("Pkg Id:")) || (tn.Text.StartsWith("Pkg Label:")) || (tn.Text.StartsWith("Not Scanned")) || (tn.Text.StartsWith("SID:")) || (tn.Text.StartsWith("Partial")) || (tn.Text.StartsWith("Complete")))
                 {
+                    Cursor.Current = System.Windows.Forms.Cursors.Default;
                     return;
                 }
                 else
