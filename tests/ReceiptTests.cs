@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Elsazo.CF.MatrixMobileXDock.Dialogs;
+using Elsazo.MatrixMobile.CF.DomainObjects;
 using NUnit.Framework;
 using ReceiptForm = Elsazo.CF.MatrixMobileXDock.Receipt.Receipt;
 using ReceiptView = Elsazo.CF.MatrixMobileXDock.Receipt.Shipments;
@@ -40,6 +41,12 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			return ReceiptForm.GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().ToList();
 		}
 
+		/// <summary>The package references that go up with the receipt.</summary>
+		private static List<ShipmentReference> References()
+		{
+			return Clerk.Static<List<ShipmentReference>>(typeof(ReceiptForm), "m_shipRefs");
+		}
+
 		[Test]
 		public void GetShipments_DownloadsTheShipmentsArrivingInTheWindow()
 		{
@@ -47,7 +54,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 
 			List<int> ids = Downloaded();
 			Assert.That(ids, Is.SupersetOf(new[] { 1001, 1002, 1003 }));
-			Assert.That(ids, Is.SubsetOf(new[] { 1001, 1002, 1003, 1004, 1005, 1006, 1007, 1010 }), "1020 is outside the window, 1030 arrives elsewhere");
+			Assert.That(ids, Is.SubsetOf(new[] { 1001, 1002, 1003, 1004, 1005, 1006, 1007, 1008, 1010 }), "1020 is outside the window, 1030 arrives elsewhere");
 			Assert.That(Clerk.LabelText(m_form, "lblTotalPackages"), Is.EqualTo(ReceiptForm.GetAllShipments().Count.ToString()));
 			Assert.That(Clerk.LabelText(m_form, "lblTotalMasters"), Is.EqualTo(ReceiptForm.GetMasters().Count.ToString()));
 			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
@@ -115,7 +122,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 
 			Assert.That(trees.Keys, Is.EqualTo(new[] { "Shipments", "Shipments by Status", "Master Label", "Destination" }));
 			Assert.That(trees["Shipments"], Does.StartWith("Shipments ("));
-			Assert.That(trees["Shipments by Status"], Does.StartWith("Not Scanned (").And.Contains("|Partial (0):|Complete (2):"));
+			Assert.That(trees["Shipments by Status"], Does.StartWith("Not Scanned (").And.Contains("|Partial (0):|Complete (1):"), "SHP1001 once for its two packages");
 			Assert.That(trees["Master Label"], Does.StartWith("Master Labels (").And.Contains("|Loose Packages ("));
 			Assert.That(trees["Destination"], Does.StartWith("Destinations ("));
 			Assert.That(shipment, Is.EqualTo("SHP1001 2"));
@@ -156,6 +163,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 			Assert.That(ReceiptForm.IsPackageReceived(1001, 5001), Is.False);
 			Assert.That(ReceiptForm.IsMasterReceived("MB110") || ReceiptForm.IsPackageReceived(1010, 5010), Is.False);
 			Assert.That(ReceiptForm.IsPackageReceived(1002, 5003), Is.True, "what was not selected stays");
+			Assert.That(References(), Is.Empty, "MB110's reference goes with it");
 		}
 
 		[Test]
@@ -202,6 +210,34 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		}
 
 		[Test]
+		public void Upload_PartialShipmentAnsweredYesSendsOnlyTheCompleteOnes()
+		{
+			Clerk.GetShipments(m_form);
+			ReceiptForm.ReceivePackage(1004, 5005);
+			ReceiptForm.ReceiveShipment(1008);
+			Clerk.Answer("Continue Sending", DialogResult.Yes);
+			Clerk.Answer("Upload Complete");
+			Clerk.AnswerDownload(m_form);
+			Clerk.Run(() => Clerk.Click(m_form, "btnUpload"));
+
+			Assert.That(Downloaded(), Has.No.Member(1008).And.Member(1004));
+		}
+
+		[Test]
+		public void Close_ForgetsTheScansAndTheirReferences()
+		{
+			Clerk.GetShipments(m_form);
+			ReceiptForm.ReceiveMaster("MB100");
+			Clerk.Answer("Exit", DialogResult.Yes);
+			Clerk.Run(() => m_form.Close());
+			m_form = new ReceiptForm();
+			m_form.Show();
+
+			Assert.That(ReceiptForm.IsMasterReceived("MB100"), Is.False);
+			Assert.That(References(), Is.Empty);
+		}
+
+		[Test]
 		public void MiscMenu_ClearScansEmptiesTheScans()
 		{
 			Clerk.GetShipments(m_form);
@@ -212,6 +248,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 
 			Assert.That(ReceiptForm.IsMasterReceived("MB100") || ReceiptForm.IsPackageReceived(1001, 5001) || ReceiptForm.IsPackageReceived(1004, 5005), Is.False);
 			Assert.That(Clerk.LabelText(m_form, "lblCompletePackages"), Is.EqualTo("0"));
+			Assert.That(References(), Is.Empty);
 			Assert.That(Downloaded(), Is.Not.Empty, "the download stays");
 		}
 

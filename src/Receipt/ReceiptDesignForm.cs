@@ -105,6 +105,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             m_scannedPackagesReceipt.Clear();
             m_scannedShipmentsReceipt.Clear();
             m_uploadedShipmentsReceipt.Clear();
+            m_shipRefs.Clear();
         }
 
         private void miExit_Click(object sender, EventArgs e)
@@ -121,6 +122,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
                 m_scannedPackagesReceipt.Clear();
                 m_scannedShipmentsReceipt.Clear();
                 m_uploadedShipmentsReceipt.Clear();
+                m_shipRefs.Clear();
 
                 UpdateDisplayCounts();
             }
@@ -329,8 +331,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
             foreach (ShipmentLite receivedShipment in completeShipments)
             {
-                // GetCompleteShipments can list the same shipment more than once, so this skip
-                // keeps each EM_SHIPMENT_ID to a single ShipmentReceipt in the document.
+                // This skip keeps each EM_SHIPMENT_ID to a single ShipmentReceipt in the document.
                 if (m_uploadedShipmentsReceipt.Contains(receivedShipment.EM_SHIPMENT_ID))
                     continue;
 
@@ -360,8 +361,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
             progressBarUpload.Value = 20;
 
-            Controller.ReceiveFullShipments(receiptDoc);
-            
+            if (!Controller.ReceiveFullShipments(receiptDoc))
+            {
+                // Nothing was received, so the scans stay for another upload.
+                m_uploadedShipmentsReceipt.Clear();
+                panelProgress.Visible = false;
+                return;
+            }
 
             progressBarUpload.Value = 70;
 
@@ -396,7 +402,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             Cursor.Current = Cursors.WaitCursor;
             if (m_shipmentReceiptDoc != null && m_shipmentReceiptDoc.ShipmentLite != null)
             {
-                lblTotalShipments.Text = GetAllShipments().Count().ToString();
+                lblTotalShipments.Text = GetAllShipments().Select(s => s.EM_SHIPMENT_ID).Distinct().Count().ToString();
                 lblTotalMasters.Text = GetTotalMasterCount().ToString();
                 lblTotalPackages.Text = GetTotalPackageCount().ToString();
 
@@ -539,7 +545,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
         /// <summary>
         /// Complete shipments come from whole-shipment scans first. Only when none of those match a
-        /// downloaded row does it fall back to the shipments of the scanned packages.
+        /// downloaded row does it fall back to the shipments whose packages are all scanned.
         /// </summary>
         public static List<ShipmentLite> GetCompleteShipments()
         {
@@ -557,16 +563,15 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
                 }
             }
 
-            // The fallback adds one entry per scanned package. For example, if shipment 7 has two
-            // scanned packages, it is listed twice, so callers that need each shipment once must
-            // de-duplicate.
+            // The fallback lists each fully scanned shipment once, however many of its packages
+            // were scanned.
             if (completeShipments.Count == 0)
             {
                 foreach (ScannedPackages package in m_scannedPackagesReceipt)
                 {
                     ShipmentLite shipment = all_shipments.Find(item => item.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID);
 
-                    if (shipment != null)
+                    if (shipment != null && IsShipmentReceived(shipment.EM_SHIPMENT_ID) && !completeShipments.Contains(shipment))
                     {
                         completeShipments.Add(shipment);
                     }
@@ -843,6 +848,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
                     if (IsPackageReceived(package.EM_SHIPMENT_ID, package.PACKAGE_ID))
                     {
                         ClearReceivedPackage(package.EM_SHIPMENT_ID, package.PACKAGE_ID);
+                        DeleteReference(package);
                     }
                 }
             }
@@ -934,6 +940,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
                     if (IsPackageReceived(package.EM_SHIPMENT_ID, package.PACKAGE_ID))
                     {
                         ClearReceivedPackage(package.EM_SHIPMENT_ID, package.PACKAGE_ID);
+                        DeleteReference(package);
                     }
                 }
             }
@@ -959,8 +966,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         }
 
         /// <summary>
-        /// Removes only the first reference with the same EM_SHIPMENT_ID, whichever package it was
-        /// written for. Nothing happens when none exists.
+        /// Removes the reference written for this package. Nothing happens when none exists.
         /// </summary>
         public static void DeleteReference(Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite package)
         {
@@ -969,7 +975,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
             refPackage = new ShipmentReference();
 
-            refPackage = m_shipRefs.FirstOrDefault(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID);
+            refPackage = m_shipRefs.FirstOrDefault(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == string.Format("Package {0} received for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL));
 
             if (refPackage != null)
             {
