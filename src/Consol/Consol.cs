@@ -773,6 +773,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 		#region Next Destination
 
+		private static bool IsShipmentForNextDestination(int EMShipmentId, int DestinationEntityId) {
+			return m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == EMShipmentId && n.NEXT_INT_ENTITY_ID == DestinationEntityId);
+		}
+
 		private void LoadNextDestEMShipIds() {
 			m_nextDestShipId.Clear();
 			foreach (NextIntEntity ni in m_shipmentConsolDoc.NextIntEntity) {
@@ -867,7 +871,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
 				// Only fully scanned shipments bound for this next destination are returned.
 				if (IsShipmentConsoled(shipment.EM_SHIPMENT_ID)) {
-					if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntity)) {
+					if (IsShipmentForNextDestination(shipment.EM_SHIPMENT_ID, DestinationEntity)) {
 						shipments.Add(shipment);
 					}
 				}
@@ -996,7 +1000,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			List<string> labels = new List<string>();
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
 
-				if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntityId)) {
+				if (IsShipmentForNextDestination(shipment.EM_SHIPMENT_ID, DestinationEntityId)) {
 					if (shipment.MASTER_LABELIsNull == false && labels.Contains(shipment.MASTER_LABEL) == false) {
 						labels.Add(shipment.MASTER_LABEL);
 					}
@@ -1046,7 +1050,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			List<ShipmentLite> shipments = new List<ShipmentLite>();
 
 			foreach (ShipmentLite shipment in Consol.m_shipmentConsolDoc.ShipmentLite) {
-				if (m_shipmentConsolDoc.NextIntEntity.Any(n => n.EM_SHIPMENT_ID == shipment.EM_SHIPMENT_ID && n.NEXT_INT_ENTITY_ID == DestinationEntityId)) {
+				if (IsShipmentForNextDestination(shipment.EM_SHIPMENT_ID, DestinationEntityId)) {
 					shipments.Add(shipment);
 				}
 			}
