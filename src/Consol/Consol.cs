@@ -788,7 +788,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 		public static List<string> GetMasters() {
 			// Rows with a null master are left out. Labels come back sorted and distinct.
-			IEnumerable<string> masterLabels = m_shipmentConsolDoc.ShipmentLite.Cast<ShipmentLite>().Where(p => p.MASTER_LABELIsNull == false).OrderBy(p => p.MASTER_LABEL).Select(p => p.MASTER_LABEL).Distinct();
+			IEnumerable<string> masterLabels = m_shipmentConsolDoc.ShipmentLite.Where(p => p.MASTER_LABELIsNull == false).OrderBy(p => p.MASTER_LABEL).Select(p => p.MASTER_LABEL).Distinct();
 			return masterLabels.ToList();
 		}
 		public static ArrayList GetMastersForShipments(List<ShipmentConsolidation> shipments) {
@@ -1034,7 +1034,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			// allow for that.
 			if (Consol.m_shipmentConsolDoc.NextIntEntity != null) {
 				IEnumerable<int> destinations =
-				Consol.m_shipmentConsolDoc.NextIntEntity.Cast<NextIntEntity>()
+				Consol.m_shipmentConsolDoc.NextIntEntity
 					.OrderBy(p => p.NEXT_INT_ENTITY_ID)
 					.Select(p => p.NEXT_INT_ENTITY_ID)
 					.Distinct();
@@ -1147,7 +1147,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		}
 
 		public static List<int> GetDestinationEntities() {
-			IEnumerable<int> destinations = Consol.m_shipmentConsolDoc.ShipmentLite.Cast<ShipmentLite>().OrderBy(p => p.ULTIMATE_DEST_ID).Select(p => p.ULTIMATE_DEST_ID).Distinct();
+			IEnumerable<int> destinations = Consol.m_shipmentConsolDoc.ShipmentLite.OrderBy(p => p.ULTIMATE_DEST_ID).Select(p => p.ULTIMATE_DEST_ID).Distinct();
 			return destinations.ToList();
 		}
 		public static SortedList<string, int> GetDestinationEntitiesForShipments(List<ShipmentLite> shipments) {
@@ -1210,11 +1210,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		}
 
 		public static List<ShipmentLite> GetPackagesForMaster(String MasterLabel) {
-			return Consol.m_shipmentConsolDoc.ShipmentLite.Cast<ShipmentLite>().Where(p => p.MASTER_LABEL == MasterLabel).ToList();
+			return Consol.m_shipmentConsolDoc.ShipmentLite.Where(p => p.MASTER_LABEL == MasterLabel).ToList();
 		}
 
 		public static List<ShipmentLite> GetPackagesNonMaster() {
-			return Consol.m_shipmentConsolDoc.ShipmentLite.Cast<ShipmentLite>().Where(p => p.MASTER_LABELIsNull == true).ToList();
+			return Consol.m_shipmentConsolDoc.ShipmentLite.Where(p => p.MASTER_LABELIsNull == true).ToList();
 		}
 
 		public static List<ShipmentLite> GetPackagesWithoutMasterDestination(int DestinationEntity) {
@@ -1444,7 +1444,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 		#region Shipment Search Methods
 
 		public static List<ShipmentLite> GetScannedPackagesNonMaster() {
-			return GetCompleteShipments().Cast<ShipmentLite>().Where(p => p.MASTER_LABELIsNull).ToList();
+			return GetCompleteShipments().Where(p => p.MASTER_LABELIsNull).ToList();
 		}
 
 		public static ShipmentLite GetShipmentByPackageNumber(string PackageNumber) {

@@ -584,7 +584,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
         public static List<string> GetMasters()
         {
-            IEnumerable<string> masters = m_shipmentReceiptDoc.ShipmentLite.Cast<ShipmentLite>()
+            IEnumerable<string> masters = m_shipmentReceiptDoc.ShipmentLite
                 .Where(p => !p.MASTER_LABELIsNull)
                 .OrderBy(p => p.MASTER_LABEL)
                 .Select(p => p.MASTER_LABEL)
@@ -615,7 +615,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
         public static List<int> GetDestinationEntitiesForMaster(string MasterLabel)
         {
-            var ultimate = from p in GetShipmentsForMaster(MasterLabel).Cast<ShipmentLite>()
+            var ultimate = from p in GetShipmentsForMaster(MasterLabel)
                            orderby p.ULTIMATE_DEST_ID
                            select p.ULTIMATE_DEST_ID;
 
@@ -693,7 +693,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
 
         public static List<int> GetDestinations()
         {
-            var dests = from p in m_shipmentReceiptDoc.ShipmentLite.Cast<ShipmentLite>()
+            var dests = from p in m_shipmentReceiptDoc.ShipmentLite
                         orderby p.ULTIMATE_DEST_ID
                         select p.ULTIMATE_DEST_ID;
 
@@ -736,7 +736,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         {
             IEnumerable<ShipmentLite> packages;
             // Get master packages only.
-            packages = m_shipmentReceiptDoc.ShipmentLite.Cast<ShipmentLite>().Where(p => p.MASTER_LABEL == MasterLabel);
+            packages = m_shipmentReceiptDoc.ShipmentLite.Where(p => p.MASTER_LABEL == MasterLabel);
 
             return packages.ToList<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite>();
         }
@@ -748,7 +748,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         {
             IEnumerable<ShipmentLite> packages;
             // Get loose packages only.
-            packages = m_shipmentReceiptDoc.ShipmentLite.Cast<ShipmentLite>().Where(p => p.MASTER_LABELIsNull == true);
+            packages = m_shipmentReceiptDoc.ShipmentLite.Where(p => p.MASTER_LABELIsNull == true);
 
             return packages.ToList<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite>();
         }
@@ -757,7 +757,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         {
             IEnumerable<ShipmentLite> packages;
             // Get loose packages only.
-            packages = GetCompleteShipments().Cast<ShipmentLite>().Where(p => p.MASTER_LABELIsNull == true);
+            packages = GetCompleteShipments().Where(p => p.MASTER_LABELIsNull == true);
 
             return packages.ToList<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite>();
         }
