@@ -1356,10 +1356,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			m_shipRefs.Add(newRef);
 		}
 		public static void DeleteReference(ShipmentLite package) {
-			ShipmentReference delRef = new ShipmentReference();
 			// This removes the reference written for this package. The list is replaced by a copy
 			// instead of being changed in place.
-			delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL)).FirstOrDefault();
+			ShipmentReference delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL)).FirstOrDefault();
 			if (delRef != null) {
 				List<ShipmentReference> newRefs = new List<ShipmentReference>();
 				newRefs.AddRange(m_shipRefs);
@@ -1449,7 +1448,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 		public static ShipmentLite GetShipmentByPackageNumber(string PackageNumber) {
 			ShipmentLite retShip = null;
-			List<ShipmentLite> packages = GetPackagesNonMaster();
 			foreach (ShipmentLite item in m_shipmentConsolDoc.ShipmentLite) {
 				// Each row is tried against its package label, then its shipment number, then its
 				// package id as text. The first row that matches any of the three wins, so a

@@ -770,7 +770,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         public static Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite GetShipmentByPackageNumber(string PackageNumber)
         {
             Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite result = null;
-            List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite> packages = GetPackagesNonMaster();
 
             foreach (Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite package in m_shipmentReceiptDoc.ShipmentLite)
             {
@@ -973,8 +972,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             ShipmentReference refPackage;
             List<ShipmentReference> references;
 
-            refPackage = new ShipmentReference();
-
             refPackage = m_shipRefs.FirstOrDefault(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == string.Format("Package {0} received for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL));
 
             if (refPackage != null)
@@ -996,9 +993,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
         /// </summary>
         public static void DisplayShipments(TreeView tvShipments, string nodeDescription, List<ShipmentLite> shipments, bool expanded)
         {
-            System.Diagnostics.Stopwatch stopwatch = new System.Diagnostics.Stopwatch();
-            System.Diagnostics.Stopwatch getPackagesForShipmentWatch = new System.Diagnostics.Stopwatch();
-            stopwatch.Start();
             //! Insert Shipments
             TreeNode root = new TreeNode(nodeDescription + " (" + shipments.Count.ToString() + "):");
 
@@ -1007,9 +1001,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
                 TreeNode child = new TreeNode("SID: " + shipment.SHIPMENT_ID_NUMBER);
                 child.Tag = shipment;
 
-                getPackagesForShipmentWatch.Start();
                 List<ShipmentLite> packages = GetPackagesForShipment(shipment.EM_SHIPMENT_ID);
-                getPackagesForShipmentWatch.Stop();
 
                 foreach (ShipmentLite package in packages)
                 {
@@ -1042,7 +1034,6 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             }
 
             tvShipments.Nodes.Add(root);
-            stopwatch.Stop();
             if (expanded) 
             { 
                 root.Expand(); 
