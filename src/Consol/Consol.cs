@@ -986,10 +986,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 
 			// A null or empty id array gives an empty list rather than null.
 			if (Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS != null && Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS.Count() > 0) {
-				int iii;
-				for (iii = 0; iii < Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS.Count(); iii++) {
+				for (int i = 0; i < Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS.Count(); i++) {
 
-					listShipmentsNotReceived.Add(Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS[iii]);
+					listShipmentsNotReceived.Add(Consol.m_shipmentConsolDoc.NOT_RECEIVED_EMS_IDS[i]);
 				}
 			}
 
@@ -1595,7 +1594,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				}
 				Destination.Nodes.Add(masterLabels);
 				List<ShipmentLite> packagesNoMaster = GetPackagesWithoutMasterDestination(shipmentDest);
-				TreeNode packages0 = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
+				TreeNode packagesNode = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
 				foreach (ShipmentLite package in packagesNoMaster) {
 					TreeNode treePackage;
 					if (package.PACKAGE_LABELIsNull) {
@@ -1611,9 +1610,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 					else {
 						treePackage.ForeColor = System.Drawing.Color.Black;
 					}
-					packages0.Nodes.Add(treePackage);
+					packagesNode.Nodes.Add(treePackage);
 				}
-				Destination.Nodes.Add(packages0);
+				Destination.Nodes.Add(packagesNode);
 				root.Nodes.Add(Destination);
 			}
 
@@ -1679,7 +1678,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				Destination.Nodes.Add(masterLabels);
 				// this should get all packages for that Destination
 				List<ShipmentLite> packagesNoMaster = GetPackagesWithoutMasterNextDestination(shipmentDest);
-				TreeNode packages0 = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
+				TreeNode packagesNode = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
 				foreach (ShipmentLite package in packagesNoMaster) {
 					if (m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
 						TreeNode treePackage;
@@ -1697,10 +1696,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 							treePackage.ForeColor = System.Drawing.Color.Black;
 						}
 
-						packages0.Nodes.Add(treePackage);
+						packagesNode.Nodes.Add(treePackage);
 					}
 				}
-				Destination.Nodes.Add(packages0);
+				Destination.Nodes.Add(packagesNode);
 				root.Nodes.Add(Destination);
 
 			}
@@ -1755,7 +1754,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 				}
 				Destination.Nodes.Add(masterLabels);
 				List<ShipmentLite> packagesNoMaster = GetPackagesWithoutMasterDestination(shipmentDest);
-				TreeNode packages0 = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
+				TreeNode packagesNode = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
 				foreach (ShipmentLite package in packagesNoMaster) {
 					// if its not shipments that are for next destination show it.
 					if (!m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
@@ -1773,10 +1772,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 						else {
 							treePackage.ForeColor = System.Drawing.Color.Black;
 						}
-						packages0.Nodes.Add(treePackage);
+						packagesNode.Nodes.Add(treePackage);
 					}
 				}
-				Destination.Nodes.Add(packages0);
+				Destination.Nodes.Add(packagesNode);
 				rootUltDest.Nodes.Add(Destination);
 			}
 
@@ -1844,7 +1843,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 					Destination.Nodes.Add(masterLabels);
 					// this should get all packages for that Destination
 					List<ShipmentLite> packagesNoMaster = GetScanPackagesWithoutMasterNextDestination(shipmentDest);
-					TreeNode packages0 = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
+					TreeNode packagesNode = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
 					foreach (ShipmentLite package in packagesNoMaster) {
 						if (m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
 							TreeNode treePackage;
@@ -1861,10 +1860,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 							else {
 								treePackage.ForeColor = System.Drawing.Color.Black;
 							}
-							packages0.Nodes.Add(treePackage);
+							packagesNode.Nodes.Add(treePackage);
 						}
 					}
-					Destination.Nodes.Add(packages0);
+					Destination.Nodes.Add(packagesNode);
 					root.Nodes.Add(Destination);
 				}
 			}
@@ -1921,7 +1920,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 					}
 					Destination.Nodes.Add(masterLabels);
 					List<ShipmentLite> packagesNoMaster = GetScanPackagesWithoutMasterDestination(shipmentDest);
-					TreeNode packages0 = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
+					TreeNode packagesNode = new TreeNode("Packages (" + packagesNoMaster.Count.ToString() + "):");
 					foreach (ShipmentLite package in packagesNoMaster) {
 						// if its not shipments that are for next destination show it.
 						if (!m_nextDestShipId.Contains(package.EM_SHIPMENT_ID)) {
@@ -1939,10 +1938,10 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 							else {
 								treePackage.ForeColor = System.Drawing.Color.Black;
 							}
-							packages0.Nodes.Add(treePackage);
+							packagesNode.Nodes.Add(treePackage);
 						}
 					}
-					Destination.Nodes.Add(packages0);
+					Destination.Nodes.Add(packagesNode);
 					rootUltDest.Nodes.Add(Destination);
 				}
 			}
