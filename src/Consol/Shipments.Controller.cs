@@ -304,9 +304,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
                 {
                     if ((tn.Text.Contains("Pkg Id:")) || (tn.Text.Contains("Pkg Label:")))
                     {
-                        var _packageId = (ShipmentLite)tn.Tag;
+                        var package = (ShipmentLite)tn.Tag;
 
-                        using (var f2 = new PackageDetails(_packageId, false))
+                        using (var f2 = new PackageDetails(package, false))
                         {
                             if (f2.ShowDialog() == DialogResult.OK) { }
                         }
@@ -383,11 +383,11 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
                         {
                             if (tnNext.Text.Contains("Dest:"))
                             {
-                                foreach (TreeNode tnMater in tnNext.Nodes)
+                                foreach (TreeNode tnGroup in tnNext.Nodes)
                                 {
-                                    if (tnMater.Text.Contains("Master Labels"))
+                                    if (tnGroup.Text.Contains("Master Labels"))
                                     {
-                                        foreach (TreeNode tnlabel in tnMater.Nodes)
+                                        foreach (TreeNode tnlabel in tnGroup.Nodes)
                                         {
                                             if (tnlabel.Text.Contains("Master Label:"))
                                             {
@@ -405,9 +405,9 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol
                                             }
                                         }
                                     }
-                                    if (tnMater.Text.Contains("Packages"))
+                                    if (tnGroup.Text.Contains("Packages"))
                                     {
-                                        foreach (TreeNode tnlabel in tnMater.Nodes)
+                                        foreach (TreeNode tnlabel in tnGroup.Nodes)
                                         {
 
 
