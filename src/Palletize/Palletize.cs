@@ -47,7 +47,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             InitializeComponent();
         }
 
-        private void MatrixMobileConsol_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
+        private void Palletize_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
             // Dropping the cached download here makes the next Palletize screen start empty and
             // download afresh.
             m_shipmentConsolDoc = null;
@@ -194,13 +194,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             List<string> masters = GetMasters();
             foreach (string master in masters) {
                 bool bMixed = false;
-                ArrayList shipmentList = new ArrayList();
+                ArrayList destinationList = new ArrayList();
                 List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite> shipments = GetShipmentsForMaster(master);
                 foreach (Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite shipment in shipments) {
-                    if (!shipmentList.Contains(shipment.ULTIMATE_DEST_ID)) {
-                        shipmentList.Add(shipment.ULTIMATE_DEST_ID);
+                    if (!destinationList.Contains(shipment.ULTIMATE_DEST_ID)) {
+                        destinationList.Add(shipment.ULTIMATE_DEST_ID);
                     }
-                    if (shipmentList.Count > 1) {
+                    if (destinationList.Count > 1) {
                         bMixed = true;
                         break;
                     }
@@ -222,13 +222,13 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             List<string> masters = GetMasters();
             foreach (string master in masters) {
                 bool bMixed = false;
-                ArrayList shipmentList = new ArrayList();
+                ArrayList destinationList = new ArrayList();
                 List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite> shipments = GetShipmentsForMaster(master);
                 foreach (Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite shipment in shipments) {
-                    if (!shipmentList.Contains(shipment.ULTIMATE_DEST_ID)) {
-                        shipmentList.Add(shipment.ULTIMATE_DEST_ID);
+                    if (!destinationList.Contains(shipment.ULTIMATE_DEST_ID)) {
+                        destinationList.Add(shipment.ULTIMATE_DEST_ID);
                     }
-                    if (shipmentList.Count > 1) {
+                    if (destinationList.Count > 1) {
                         bMixed = true;
                         break;
                     }
@@ -257,14 +257,14 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
 
         public static List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite> GetAllShipments() {
             List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite> shipments = new List<Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite>();
-            List<int> shipmentLites = new List<int>();
+            List<int> shipmentIds = new List<int>();
             if (m_shipmentConsolDoc != null) {
                 foreach (Elsazo.MatrixMobile.CF.DomainObjects.ShipmentLite shipment in m_shipmentConsolDoc.ShipmentLite) {
                     // Keeps the first row seen for each EM_SHIPMENT_ID, giving one representative
                     // package per shipment in download order. The result's count matches
                     // GetAllShipmentsCount.
-                    if (!shipmentLites.Contains(shipment.EM_SHIPMENT_ID)) {
-                        shipmentLites.Add(shipment.EM_SHIPMENT_ID);
+                    if (!shipmentIds.Contains(shipment.EM_SHIPMENT_ID)) {
+                        shipmentIds.Add(shipment.EM_SHIPMENT_ID);
                         shipments.Add(shipment);
                     }
                 }
@@ -723,7 +723,7 @@ namespace Elsazo.CF.MatrixMobileXDock.Palletize {
             this.MinimizeBox = false;
             this.Name = "Palletize";
             this.Text = "Palletize";
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.MatrixMobileConsol_Closing);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Palletize_Closing);
             this.ResumeLayout(false);
 
         }
