@@ -1350,14 +1350,18 @@ namespace Elsazo.CF.MatrixMobileXDock.Consol {
 			newRef.EM_SHIPMENT_ID = package.EM_SHIPMENT_ID;
 			// For example, package "P1" under master "M1" gives "Package P1 consoled for Master M1
 			// ", ending with a space.
-			newRef.REFERENCE_NUMBER = String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL);
+			newRef.REFERENCE_NUMBER = ReferenceNumber(package);
 			newRef.REFERENCE_TYPE_ID = 100718;
 			m_shipRefs.Add(newRef);
+		}
+		private static String ReferenceNumber(ShipmentLite package) {
+			return String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL);
 		}
 		public static void DeleteReference(ShipmentLite package) {
 			// This removes the reference written for this package. The list is replaced by a copy
 			// instead of being changed in place.
-			ShipmentReference delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == String.Format("Package {0} consoled for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL)).FirstOrDefault();
+			String referenceNumber = ReferenceNumber(package);
+			ShipmentReference delRef = m_shipRefs.Where(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == referenceNumber).FirstOrDefault();
 			if (delRef != null) {
 				List<ShipmentReference> newRefs = new List<ShipmentReference>();
 				newRefs.AddRange(m_shipRefs);

@@ -956,12 +956,16 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             ShipmentReference shipRef = new ShipmentReference();
 
             shipRef.EM_SHIPMENT_ID = package.EM_SHIPMENT_ID;
-            shipRef.REFERENCE_NUMBER = string.Format("Package {0} received for Master {1} ",
-                package.PACKAGE_LABEL, package.MASTER_LABEL);
+            shipRef.REFERENCE_NUMBER = ReferenceNumber(package);
             // The reference type id is a fixed value sent as is.
             shipRef.REFERENCE_TYPE_ID = 100718;
 
             m_shipRefs.Add(shipRef);
+        }
+
+        private static string ReferenceNumber(ShipmentLite package)
+        {
+            return string.Format("Package {0} received for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL);
         }
 
         /// <summary>
@@ -972,7 +976,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Receipt
             ShipmentReference refPackage;
             List<ShipmentReference> references;
 
-            refPackage = m_shipRefs.FirstOrDefault(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == string.Format("Package {0} received for Master {1} ", package.PACKAGE_LABEL, package.MASTER_LABEL));
+            string referenceNumber = ReferenceNumber(package);
+            refPackage = m_shipRefs.FirstOrDefault(r => r.EM_SHIPMENT_ID == package.EM_SHIPMENT_ID && r.REFERENCE_NUMBER == referenceNumber);
 
             if (refPackage != null)
             {
