@@ -358,8 +358,7 @@ namespace Elsazo.CF.MatrixMobileXDock
 						// The using block disposes the form when the dialog closes.
 						using (Shipments fixShipments = new Shipments("Fix"))
 						{
-							if (DialogResult.OK == fixShipments.ShowDialog())
-								return false;
+							fixShipments.ShowDialog();
 						}
 						return false;
 					}
