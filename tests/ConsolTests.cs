@@ -276,10 +276,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			Clerk.GetShipments(m_form);
 			ConsolForm.ConsolMaster("MB202");
-			Clerk.Answer("Exit", DialogResult.Yes);
-			Clerk.Run(() => m_form.Close());
-			m_form = new ConsolForm();
-			m_form.Show();
+			Close();
+			Open();
 
 			Assert.That(ConsolForm.GetScannedMasterCount() + ConsolForm.GetScannedPackageCount(), Is.EqualTo(0));
 			Assert.That(References(), Is.Empty);

@@ -228,10 +228,8 @@ namespace Elsazo.CF.MatrixMobileXDock.Tests
 		{
 			Clerk.GetShipments(m_form);
 			ReceiptForm.ReceiveMaster("MB100");
-			Clerk.Answer("Exit", DialogResult.Yes);
-			Clerk.Run(() => m_form.Close());
-			m_form = new ReceiptForm();
-			m_form.Show();
+			Close();
+			Open();
 
 			Assert.That(ReceiptForm.IsMasterReceived("MB100"), Is.False);
 			Assert.That(References(), Is.Empty);
